@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ReporterGUI : MonoBehaviour {
+    private Reporter reporter;
+
+    void Awake() {
+        reporter = gameObject.GetComponent<Reporter>();
+    }
+
+    void OnGUI() {
+        reporter.OnGUIDraw();
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Rotate : MonoBehaviour {
+
+	Vector3 angle;
+
+	void Start () {
+
+		angle = transform.eulerAngles;
+	}
+	void Update () {
+		angle.y += Time.deltaTime * 100;
+		transform.eulerAngles = angle;
+	}
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class lvlMnager : MonoBehaviour {
+    public static lvlMnager instance;
+    internal int MaxEnenmies;
+
+    internal float sliderTransition;
+    private float maxSliderTransition;
+
+    private void Awake () {
+
+        instance = this;
+
+    }
+
+    private void Start () {
+
+        assignMaxEnemies ();
+        setLvlSliderMaxVal ();
+        maxSliderTransition = 1;
+        sliderTransition = maxSliderTransition;
+        sliderMeter ();
+    }
+    private void sliderMeter () {
+        // Slider length in distance units; for example, with HurdleDistance 200 and 3 enemies, 600
+        // + 70 gives 670. This replaces the max set by setLvlSliderMaxVal.
+        float val = (oneSideHurdleSpawner.instance.HurdleDistance * MaxEnenmies + (oneSideHurdleSpawner.instance.HurdleDistance - 130));
+        GamePlayUi.instance.lvlSlider.maxValue = val;
+    }
+    private void assignMaxEnemies () {
+        if (DataManager.instance.getLevelNo == 1)
+        {
+            MaxEnenmies = DataManager.instance.getMaxEnenmies;
+        }
+        else
+        {
+            // After level 1, 7% is added, rounded up; for example, base 3 gives 3 + ceil(0.21),
+            // which is 4.
+            MaxEnenmies = (DataManager.instance.getMaxEnenmies + Mathf.CeilToInt ((DataManager.instance.getMaxEnenmies * 7) / 100f));
+        }
+    }
+
+    void Update()
+    {
+
+    }
+
+    public void incSliderVal () {
+        GamePlayUi.instance.lvlSlider.value++;
+    }
+    private void setLvlSliderMaxVal () {
+        GamePlayUi.instance.lvlSlider.maxValue = MaxEnenmies;
+    }
+
+}

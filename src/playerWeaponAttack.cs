@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class playerWeaponAttack : MonoBehaviour
+{
+    /// <summary>
+    /// Blocks further enemy hits for 0.2 s, since several ragdoll parts can collide in one swing.
+    /// </summary>
+    bool flag = false;
+    int mask;
+
+    GameObject temp;
+    private void Start()
+    {
+        mask = LayerMask.GetMask("ColliderLayer", "ColliderInactiveLayer");
+    }
+
+    private void OnCollisionEnter(Collision other)
+    {
+        if (other.gameObject.CompareTag("NPC_BODY"))
+        {
+            if (!GameManager.instance.isPlayerDead && !flag )
+            {
+                // Cleared here; perfectText sets it again only for an OUTSTANDING hit.
+                GameManager.instance.isPerfect = false;
+                ContactPoint contactPoint = other.contacts[0];
+                GameObject Ins = Instantiate(GameManager.instance.hitParticle, contactPoint.point, Quaternion.identity);
+
+                temp = other.gameObject;
+    
+                // Detaching the body and disabling its animator lets physics move the ragdoll.
+                other.gameObject.GetComponent<ragdolHit>().eMotor.humanCharacter.transform.parent = null;
+                other.gameObject.GetComponent<ragdolHit>().eMotor.eAnimator.enabled = false;
+               
+                Vector3 dir = other.contacts[0].point - other.gameObject.transform.position;
+                Rigidbody[] rigids = other.gameObject.GetComponentInParent<bodyAssignning>().rigidBodys;
+                Rigidbody rig = other.gameObject.GetComponent<Rigidbody>();
+
+                foreach (var item in rigids)
+                {
+                    item.isKinematic = false;
+                    item.useGravity = true;
+                }
+                
+                // Impulses push the hit part backward (450) and to its left (100), relative to the
+                // enemy's facing.
+                rig.AddForce( other.gameObject.GetComponent<ragdolHit>().eMotor.humanCharacter.transform.forward * -450f  ,ForceMode.Impulse);
+               rig.AddForce( other.gameObject.GetComponent<ragdolHit>().eMotor.humanCharacter.transform.right * -100f  ,ForceMode.Impulse);
+               
+                perfectText();
+               
+                // Runs after the ragdoll is freed and the praise text is shown.
+                other.gameObject.GetComponent<ragdolHit>().eMotor.Death();
+                flag = true;
+                StartCoroutine(flagFalse(0.2f));
+            }    
+        }
+        
+        
+        else if (other.gameObject.CompareTag("PigBox"))
+        {
+            // Box hits have no dead-player or cooldown check; each one hides the box, spawns
+            // debris and adds 20 points.
+            ContactPoint contactPoint = other.contacts[0];
+            GameObject Ins = Instantiate(GameManager.instance.pigHitParticle, contactPoint.point, Quaternion.identity);
+            other.gameObject.SetActive(false);
+            
+            Instantiate(GameManager.instance.destterctedBox, contactPoint.point, Quaternion.identity);
+            
+            GamePlayUi.instance.setScore(20 , true);
+        }
+    }
+
+    void perfectText()
+    {
+        // No praise text during fever.
+        if (!GameManager.instance.isFever)
+        {
+            var getFillVal = GameManager.instance.graphFillImg.fillAmount;
+
+            // Fill above 0.75 is OUTSTANDING, 0.55 to 0.75 a random word, 0.3 to 0.55 GOOD.
+            // Exactly 0.55 or 0.75 matches no branch and shows nothing.
+            if (getFillVal > 0.75f)
+            {
+                GameManager.instance.isPerfect = true;
+                GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
+                GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
+                GamePlayUi.instance.perfectTxt.text = "OUTSTANDING";
+            }
+
+            else if (getFillVal > 0.55f && getFillVal < 0.75f)
+            {
+                GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
+                GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
+                // The integer Range excludes 4, so selText is 0 to 3.
+                var selText = Mathf.FloorToInt(UnityEngine.Random.Range(0, 4));
+
+                string str = "BRAVO";
+                if (selText == 0)
+                    str = "EXCELLENT";
+                else if (selText == 1)
+                    str = "BRAVO";
+                else if (selText == 2)
+                    str = "FANTASTIC";
+                else if (selText == 3)
+                    str = "FABULOUS";
+               
+                GamePlayUi.instance.perfectTxt.text = str;
+            }
+
+            else if(getFillVal > 0.3f && getFillVal < 0.55f)
+            {
+                GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
+                GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
+                GamePlayUi.instance.perfectTxt.text = "GOOD";
+            }
+        }
+    }
+    
+    void Update()
+    {
+        
+    }
+
+    IEnumerator flagFalse(float time)
+    {
+        yield return new WaitForSeconds(time);
+        flag = false;
+    }
+}
