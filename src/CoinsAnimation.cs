@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Coin that pops out at a random nearby point and flies to the counter. Counters and delay are

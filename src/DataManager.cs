@@ -86,14 +86,10 @@ public class DataManager : MonoBehaviour {
         get { return PlayerPrefs.GetInt ("FailCountSpeed"); }
     }
 
-    /// <summary>
-    /// The getter ignores storage and always returns 88888888, so writes are kept but never read
-    /// back.
-    /// </summary>
     public int Coins
     {
         set { PlayerPrefs.SetInt ("Coins", value); }
-        get { return 88888888; }
+        get { return PlayerPrefs.GetInt ("Coins"); }
     }
 
     public int playerId

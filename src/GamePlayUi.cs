@@ -1,4 +1,3 @@
-using Facebook.Unity;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -69,8 +68,7 @@ public class GamePlayUi : MonoBehaviour {
             boarCoins.SetActive (true);
             pigCoinsTxt.text = "+" + value.ToString ();
         }
-        // Tweens the stored coin count over 1 second of unscaled time; reads go through the Coins
-        // getter, which returns a fixed value.
+        // Tweens the stored coin count over 1 second of unscaled time.
         DOTween.To (() => DataManager.instance.Coins, st => DataManager.instance.Coins = st, DataManager.instance.Coins + value, 1).SetEase (Ease.Linear).OnUpdate (() =>
             {
                 coinsCollect.text = DataManager.instance.Coins.ToString ();
@@ -209,11 +207,11 @@ public class GamePlayUi : MonoBehaviour {
     
     public void moreGames ()
     {
-
+        Application.OpenURL (ZalrefenSdk.Instance.MoreFunURL ());
     }
     public void rateUs ()
     {
-
+        rateUsPanel.SetActive (true);
     }
     #endregion
 

@@ -16,9 +16,9 @@ public class PromoIcon2 : MonoBehaviour {
 	string link;
 	public RawImage promoImage;
 	
-	string crossPromoXMLUrlIOS = "http://games.example/HyperCasual/hc_android_icon1.xml";
-	string crossPromoXMLUrlWeb = "http://games.example/HyperCasual/hc_android_icon1.xml";
-	string crossPromoXMLUrlAndroid = "http://games.example/HyperCasual/hc_android_icon1.xml";
+	public string crossPromoXMLUrlIOS = "http://games.example/HyperCasual/hc_android_icon1.xml";
+	public string crossPromoXMLUrlWeb = "http://games.example/HyperCasual/hc_android_icon1.xml";
+	public string crossPromoXMLUrlAndroid = "http://games.example/HyperCasual/hc_android_icon1.xml";
 
 	private int countAds = 3;
 

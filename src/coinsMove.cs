@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using System;
 using UnityEngine.Events;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 

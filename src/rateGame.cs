@@ -31,7 +31,7 @@ public class rateGame : MonoBehaviour
     {
         for (int i = 1; i <= id; i++)
             stars[i].GetComponent<Image>().color = orangeColor;
-        for (int j = id; j < stars.Length; j++)
+        for (int j = id + 1; j < stars.Length; j++)
             stars[j].GetComponent<Image>().color = greyColor;
 
         ID = id;

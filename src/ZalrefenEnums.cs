@@ -1,0 +1,22 @@
+public enum BannerSize
+{
+    Banner,
+    IABBanner,
+    Leaderboard,
+    MediumRectangle,
+    SmartBanner
+}
+
+public enum AndroidStore
+{
+    GooglePlay,
+    Amazon
+}
+
+public enum InterstitalState
+{
+    NotLoaded,
+    Loaded,
+    Shown,
+    Closed
+}

@@ -1,0 +1,100 @@
+// Stand-in for Unity's engine: cameras, renderers, materials, textures, audio, particles and animators, keeping
+// only their state (nothing is drawn or heard).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60;
+
+        public static Camera main =>
+            EngineHost.Live ().Where (g => g.tag == "MainCamera" && g.activeInHierarchy).Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c && c.enabled);
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find (string name) => new Shader { name = name };
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Color> colors = new Dictionary<string, Color> ();
+
+        public Material (Shader shader) { name = shader?.name; }
+        public void SetColor (string name, Color value) => colors[name] = value;
+        public Color GetColor (string name) => colors.TryGetValue (name, out var c) ? c : Color.white;
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D (int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        internal static Texture2D FromBytes (byte[] data)
+        {
+            bool png = data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
+            int Read (int at) => data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
+            return png ? new Texture2D (Read (16), Read (20)) : new Texture2D (8, 8);
+        }
+    }
+
+    public class AudioClip : Object { }
+
+    public class Renderer : Behaviour
+    {
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer { }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool isPlaying { get; private set; }
+        public void Play () => isPlaying = true;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play () => isPlaying = true;
+    }
+
+    public class Animator : Behaviour
+    {
+        public float speed = 1;
+        internal List<(string trigger, float seconds, string method)> events = new List<(string, float, string)> ();
+        [NonSerialized] Dictionary<string, object> values = new Dictionary<string, object> ();
+
+        T Get<T> (string name) => values.TryGetValue (name, out var v) && v is T t ? t : default;
+        public void SetFloat (string name, float value) => values[name] = value;
+        public float GetFloat (string name) => Get<float> (name);
+        public void SetBool (string name, bool value) => values[name] = value;
+        public bool GetBool (string name) => Get<bool> (name);
+
+        public void SetTrigger (string name)
+        {
+            values[name] = true;
+            foreach (var e in events.Where (e => e.trigger == name))
+                EngineHost.animEvents.Add ((this, EngineHost.clock + e.seconds, e.method));
+        }
+    }
+
+    public class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public bool Play () => isPlaying = true;
+    }
+}
