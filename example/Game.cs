@@ -24,11 +24,13 @@ public static class Game
 
     /// <summary>
     /// Starts the game with its stored data (PlayerPrefs.txt) in dataPath; an empty or missing
-    /// folder is a first start.
+    /// folder is a first start. The working folder is the promo server's, whose lists name their
+    /// thumbnails relative to it.
     /// </summary>
     public static string Boot (string dataPath)
     {
-        EngineHost.Reset (dataPath);
+        EngineHost.Reset (Path.GetFullPath (dataPath));
+        Directory.SetCurrentDirectory (Parts.ServerFolder);
         EngineHost.Identifier = "com.zalrefen.lancejoust";
         EngineHost.PrintLog = false;
         Application.logMessageReceived += (text, stack, type) =>

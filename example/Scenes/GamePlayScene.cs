@@ -7,7 +7,9 @@ using UnityEngine.UI;
 /// lane at x 3, turned to face him. Reaches, as the colliders have them: the player's lance from 2
 /// to 50 ahead of him, a rider's lance from 1 to 25 ahead of the rider. So a tap that has the
 /// lance out while a rider is 50 to 25 away unhorses him, and a rider that gets within 25 unhorses
-/// the player.
+/// the player. The camera rides 12 behind and 6 up, so the gauge shows from about 78 away and is
+/// full at 32; at speeds of 30 the first rider, placed 200 ahead of the camera, is 33 away 2.6 s
+/// after the tap.
 /// </summary>
 static class GamePlayScene
 {
@@ -64,7 +66,7 @@ static class GamePlayScene
         spawner.HurdleDistance = 200;
         spawner.xPos = 3;
 
-        Canvas (game);
+        Canvas ();
         Reporter ();
         Parts.Sdk ();
     }
@@ -119,7 +121,7 @@ static class GamePlayScene
         return player;
     }
 
-    static void Canvas (GameManager game)
+    static void Canvas ()
     {
         GameObject canvas = Parts.Add (null, "Canvas");
         canvas.AddComponent<Canvas> ();

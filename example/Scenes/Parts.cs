@@ -64,14 +64,15 @@ static class Parts
     }
 
     /// <summary>
-    /// A file:// address of stubs/promo-server, found by walking up to the folder holding Game.slnx
+    /// A file:// address in stubs/promo-server, found by walking up to the folder holding Game.slnx
     /// from the program's folder, else from the working folder.
     /// </summary>
     public static string Server (string file)
     {
-        DirectoryInfo dir = Root (AppContext.BaseDirectory) ?? Root (Directory.GetCurrentDirectory ());
-        return new Uri (Path.Combine (dir?.FullName ?? Path.GetFullPath ("."), "stubs", "promo-server", file)).AbsoluteUri;
+        return new Uri (Path.Combine (ServerFolder, file)).AbsoluteUri;
     }
+
+    public static readonly string ServerFolder = Path.Combine ((Root (AppContext.BaseDirectory) ?? Root (Directory.GetCurrentDirectory ()))?.FullName ?? Path.GetFullPath ("."), "stubs", "promo-server");
 
     static DirectoryInfo Root (string from)
     {
