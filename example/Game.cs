@@ -23,15 +23,15 @@ public static class Game
     public static bool Quit => EngineHost.QuitRequested;
 
     /// <summary>
-    /// Starts the game with its stored data (PlayerPrefs.txt) in dataPath; an empty or missing
-    /// folder is a first start. The working folder is the promo server's, whose lists name their
-    /// thumbnails relative to it.
+    /// Starts the game as the app identifier with its stored data (PlayerPrefs.txt) in dataPath;
+    /// an empty or missing folder is a first start. The working folder is the promo server's, whose
+    /// lists name their thumbnails relative to it.
     /// </summary>
-    public static string Boot (string dataPath)
+    public static string Boot (string dataPath, string identifier = "com.zalrefen.lancejoust")
     {
         EngineHost.Reset (Path.GetFullPath (dataPath));
         Directory.SetCurrentDirectory (Parts.ServerFolder);
-        EngineHost.Identifier = "com.zalrefen.lancejoust";
+        EngineHost.Identifier = identifier;
         EngineHost.PrintLog = false;
         Application.logMessageReceived += (text, stack, type) =>
             logs.Append ("log: ").AppendLine (type == LogType.Log ? text : type + ": " + text);

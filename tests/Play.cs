@@ -14,9 +14,9 @@ public abstract class Play : IDisposable
 {
     protected readonly string data = Path.Combine (Path.GetTempPath (), "lancejoust-test-" + Guid.NewGuid ().ToString ("N"));
 
-    protected string Boot ()
+    protected string Boot (string identifier = "com.zalrefen.lancejoust")
     {
-        return Game.Boot (data);
+        return Game.Boot (data, identifier);
     }
 
     /// <summary>

@@ -59,6 +59,7 @@ namespace UnityEngine
             Physics.touching.Clear ();
             sceneIndex = pendingScene = -1;
             QuitRequested = false;
+            Online = true;
             frameCount = 0;
             clock = fixedClock = unscaledClock = 0;
             delta = unscaledDelta = 0;
