@@ -85,20 +85,17 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    // What the interstitial and the rewarded video share: a load filled on the next frame, and a
+    // show that opens a loaded ad once.
+    public abstract class FullScreenAd
     {
-        readonly string label;
+        protected string label;
         bool loaded;
 
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd (string adUnitId)
-        {
-            label = "Admob interstitial " + adUnitId;
-        }
-
-        public void LoadAd (AdRequest request)
+        protected void Load ()
         {
             AdsRunner.Load (label, filled => {
                 loaded = filled;
@@ -114,29 +111,46 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        public void Show ()
+        protected bool Open ()
         {
             if (!loaded)
-                return;
+                return false;
             loaded = false;
             Debug.Log (label + " opened");
             OnAdOpening?.Invoke (this, EventArgs.Empty);
-            AdsRunner.Later (() => {
-                Debug.Log (label + " closed");
-                OnAdClosed?.Invoke (this, EventArgs.Empty);
-            });
+            return true;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public InterstitialAd (string adUnitId)
+        {
+            label = "Admob interstitial " + adUnitId;
+        }
+
+        public void LoadAd (AdRequest request)
+        {
+            Load ();
+        }
+
+        public void Show ()
+        {
+            if (Open ())
+                AdsRunner.Later (() => {
+                    Debug.Log (label + " closed");
+                    OnAdClosed?.Invoke (this, EventArgs.Empty);
+                });
+        }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         static RewardBasedVideoAd instance;
         AdsRunner runner;
-        bool loaded;
-        string adUnitId;
 
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
 
         // One per run: a host reset destroys the runner, and with it the previous run's instance.
@@ -150,32 +164,17 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd (AdRequest request, string adUnitId)
         {
-            this.adUnitId = adUnitId;
-            AdsRunner.Load ("Admob rewarded video " + adUnitId, filled => {
-                loaded = filled;
-                if (filled)
-                    OnAdLoaded?.Invoke (this, EventArgs.Empty);
-                else
-                    OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            });
-        }
-
-        public bool IsLoaded ()
-        {
-            return loaded;
+            label = "Admob rewarded video " + adUnitId;
+            Load ();
         }
 
         public void Show ()
         {
-            if (!loaded)
-                return;
-            loaded = false;
-            Debug.Log ("Admob rewarded video " + adUnitId + " opened");
-            OnAdOpening?.Invoke (this, EventArgs.Empty);
-            AdsRunner.Later (() => {
-                Debug.Log ("Admob rewarded video " + adUnitId + " watched and closed: reward");
-                OnAdRewarded?.Invoke (this, new Reward ());
-            });
+            if (Open ())
+                AdsRunner.Later (() => {
+                    Debug.Log (label + " watched and closed: reward");
+                    OnAdRewarded?.Invoke (this, new Reward ());
+                });
         }
     }
 
