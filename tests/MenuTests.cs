@@ -12,26 +12,6 @@ using Xunit;
 public class MenuTests : Play
 {
     const string Store = "https://play.google.com/store/apps/details?id=com.zalrefen.lancejoust";
-    bool booted;
-
-    /// <summary>
-    /// A returning player, tutorial done, whose stored data (set as a later start reads it) puts
-    /// him on that level; returns the level's first screen.
-    /// </summary>
-    string Begin (int level, params (string key, object value)[] prefs)
-    {
-        if (!booted)
-            StartGamePlay ();
-        booted = true;
-        PlayerPrefs.SetInt ("levelNo", level);
-        PlayerPrefs.SetInt ("GraphTut", 4);
-        foreach (var (key, value) in prefs)
-            if (value is int number)
-                PlayerPrefs.SetInt (key, number);
-            else
-                PlayerPrefs.SetString (key, value.ToString ());
-        return Type ("scene GamePlay");
-    }
 
     static string Ago (double days)
     {
@@ -88,7 +68,7 @@ public class MenuTests : Play
     [Fact]
     public void LevelComplete ()
     {
-        Begin (2, ("MaxEnenmies", 3), ("FailCount", 1), ("FailCountSpeed", 1), ("HighScore", 2));
+        Returning (2, ("MaxEnenmies", 3), ("FailCount", 1), ("FailCountSpeed", 1), ("HighScore", 2));
         Camera camera = Find<Camera> ("Main Camera");
         Type ("press Canvas tapToPlay");
         for (int i = 0; i < 4; i++)
@@ -116,7 +96,7 @@ public class MenuTests : Play
     [Fact]
     public void Pause ()
     {
-        Begin (3);
+        Returning (3);
         Transform player = Game.Find ("Player").transform;
         Assert.Contains ("PauseScreen", Type ("press Canvas tapToPlay", "wait 0.5", "press Canvas pausePressed"));
         float z = player.position.z;
@@ -133,7 +113,7 @@ public class MenuTests : Play
     [Fact]
     public void Settings ()
     {
-        Begin (3);
+        Returning (3);
         string shown = Type ("press Canvas SettingsPressed");
         Assert.Contains ("SoundOnButton", shown);
         Assert.Contains ("VibrationOnButton", shown);
@@ -156,7 +136,7 @@ public class MenuTests : Play
     [Fact]
     public void CharacterShop ()
     {
-        Begin (3, ("Coins", 250));
+        Returning (3, ("Coins", 250));
         string shop = Type ("press Canvas CharSelectionPressed");
         Assert.Contains ("ShopCoinsText: 250", shop);
         Assert.Contains ("Character2PriceText: 100", shop);
@@ -176,7 +156,7 @@ public class MenuTests : Play
     [Fact]
     public void DayRewards ()
     {
-        Begin (3, ("appCloseTime", Ago (3)));
+        Returning (3, ("appCloseTime", Ago (3)));
         string shop = Type ("press Canvas CharSelectionPressed");
         Assert.DoesNotContain ("Character5DaysBadge", shop);
         Assert.Equal (1, PlayerPrefs.GetInt ("5"));
@@ -217,7 +197,7 @@ public class MenuTests : Play
     [Fact]
     public void CoinsFlying ()
     {
-        Begin (1, ("MaxEnenmies", 1));
+        Returning (1, ("MaxEnenmies", 1));
         int ends = 0, uiEnds = 0;
         for (int i = 1; i <= 5; i++)
         {
@@ -246,7 +226,7 @@ public class MenuTests : Play
     [Fact]
     public void Effects ()
     {
-        string start = Begin (3, ("LastRewardTime", DateTime.Now.AddHours (-20.5).AddSeconds (-30).ToString ("O")));
+        string start = Returning (3, ("LastRewardTime", DateTime.Now.AddHours (-20.5).AddSeconds (-30).ToString ("O")));
         Assert.Contains ("Last claim was 20 hours ago.", start);
         Assert.Contains ("log: 03:29:", start);
         Transform icon = Game.Find ("CoinIcon").transform;
@@ -304,7 +284,7 @@ public class MenuTests : Play
     {
         foreach (var (speed, npc) in new[] { (118, 70), (120, 68) })
         {
-            Begin (1, ("MaxEnenmies", 1), ("Speed", speed), ("NpcSpeed", npc));
+            Returning (1, ("MaxEnenmies", 1), ("Speed", speed), ("NpcSpeed", npc));
             Win ();
             Assert.Equal (120, PlayerPrefs.GetInt ("Speed"));
             Assert.Equal (70, PlayerPrefs.GetInt ("NpcSpeed"));
@@ -319,7 +299,7 @@ public class MenuTests : Play
     {
         foreach (var (level, stored, riders) in new[] { (1, 3, 3), (2, 3, 4), (5, 14, 15), (9, 15, 17) })
         {
-            Begin (level, ("MaxEnenmies", stored));
+            Returning (level, ("MaxEnenmies", stored));
             Assert.Equal (200 * riders + 70, Find<Slider> ("LevelProgress").maxValue);
         }
     }
@@ -327,14 +307,14 @@ public class MenuTests : Play
     [Fact]
     public void PauseOnlyInLivePlayAfterTutorialAndNotDuringCountdown ()
     {
-        Begin (1, ("GraphTut", 0));
+        Returning (1, ("GraphTut", 0));
         Type ("press Canvas pausePressed", "background", "foreground");
         Assert.False (Shown ("PauseScreen") || Shown ("ResumeText"));
         Type ("press Canvas tapToPlay", "wait 0.5", "press Canvas pausePressed");
         Assert.False (Shown ("PauseScreen"));
         Assert.Equal (1f, Time.timeScale);
 
-        Begin (3);
+        Returning (3);
         Type ("press Canvas tapToPlay", "wait 0.5", "press Canvas pausePressed", "press Canvas pauseTapToPlay", "wait 1.5", "press Canvas pausePressed");
         Assert.False (Shown ("PauseScreen"));
         Assert.Equal ("2", Find<Text> ("ResumeText").text);
@@ -348,7 +328,7 @@ public class MenuTests : Play
     [Fact]
     public void PurchaseNeedsEnoughCoinsAndBadgeShowsAnAffordableLockedCharacter ()
     {
-        Assert.Contains ("ShopBadge", Begin (3, ("Coins", 300), ("2", 1)));
+        Assert.Contains ("ShopBadge", Returning (3, ("Coins", 300), ("2", 1)));
         Type ("press Canvas CharSelectionPressed", "press Character4Item lockedPressed");
         Assert.Equal (0, PlayerPrefs.GetInt ("Coins"));
         string shop = Type ("press Character3Item lockedPressed");
@@ -363,20 +343,20 @@ public class MenuTests : Play
     [Fact]
     public void DayRewardsNeedWholeDays ()
     {
-        Begin (3, ("appCloseTime", Ago (2 - 0.001)));
+        Returning (3, ("appCloseTime", Ago (2 - 0.001)));
         string shop = Type ("press Canvas CharSelectionPressed");
         Assert.Contains ("Character5DaysText: 1", shop);
         Assert.Contains ("Character5DaysNeededText: /2", shop);
         Assert.DoesNotContain ("ShopBadge", Type ("press Canvas charSlectionBackBtn"));
         Assert.Equal (0, PlayerPrefs.GetInt ("5"));
 
-        Begin (3, ("appCloseTime", Ago (2 + 0.001)));
+        Returning (3, ("appCloseTime", Ago (2 + 0.001)));
         shop = Type ("press Canvas CharSelectionPressed");
         Assert.DoesNotContain ("Character5DaysBadge", shop);
         Assert.Contains ("ShopBadge", Type ("press Canvas charSlectionBackBtn"));
         Assert.DoesNotContain ("ShopBadge", Type ("press Canvas CharSelectionPressed", "press Character5Item SelectBtn 4"));
 
-        Begin (3, ("appCloseTime", Ago (5.001)));
+        Returning (3, ("appCloseTime", Ago (5.001)));
         Assert.DoesNotContain ("DaysBadge", Type ("press Canvas CharSelectionPressed"));
         Assert.Equal (1, PlayerPrefs.GetInt ("8"));
     }
@@ -386,7 +366,7 @@ public class MenuTests : Play
     {
         foreach (var (level, asked) in new[] { (6, false), (4, true), (8, false) })
         {
-            Begin (level, ("MaxEnenmies", 1));
+            Returning (level, ("MaxEnenmies", 1));
             Win ();
             Type ("wait 1");
             Assert.Equal (asked, Shown ("RateUsPanel"));

@@ -36,6 +36,34 @@ public abstract class Play : IDisposable
         return Type ("press PrivacyPolicyPanel OnClickContinueButton", "wait 0.1");
     }
 
+    /// <summary>
+    /// A returning player on that level: after the first start, the tutorial done and these keys
+    /// stored, read by a later start of GamePlay; returns its first screen.
+    /// </summary>
+    protected string Returning (int level, params (string key, object value)[] prefs)
+    {
+        if (!returning)
+            StartGamePlay ();
+        returning = true;
+        PlayerPrefs.SetInt ("GraphTut", 4);
+        return Stored (prefs.Append (("levelNo", level)).ToArray ());
+    }
+
+    bool returning;
+
+    /// <summary>
+    /// Stores the keys and starts GamePlay again, which reads them.
+    /// </summary>
+    protected string Stored (params (string key, object value)[] prefs)
+    {
+        foreach (var (key, value) in prefs)
+            if (value is int number)
+                PlayerPrefs.SetInt (key, number);
+            else
+                PlayerPrefs.SetString (key, value.ToString ());
+        return Type ("scene GamePlay");
+    }
+
     protected static T Find<T> (string name) where T : Component
     {
         return Game.Find (name).GetComponent<T> ();

@@ -13,24 +13,6 @@ public class RunTests : Play
 {
     static readonly string[] words = { "EXCELLENT", "BRAVO", "FANTASTIC", "FABULOUS" };
 
-    /// <summary>
-    /// A returning player: the first start's data with the tutorial done and these keys, read by a
-    /// later start of GamePlay.
-    /// </summary>
-    string Later (int level, params (string key, int value)[] prefs)
-    {
-        StartGamePlay ();
-        PlayerPrefs.SetInt ("GraphTut", 4);
-        return Stored (prefs.Append (("levelNo", level)).ToArray ());
-    }
-
-    string Stored (params (string key, int value)[] prefs)
-    {
-        foreach (var (key, value) in prefs)
-            PlayerPrefs.SetInt (key, value);
-        return Type ("scene GamePlay");
-    }
-
     static float Fill => Find<Image> ("AttackGraphFill").fillAmount;
     static bool GaugeUp => Game.Find ("AttackGraphPanel").activeSelf;
     static float Z (string name) => Game.Find (name).transform.position.z;
@@ -159,7 +141,7 @@ public class RunTests : Play
     [Fact]
     public void UnhorseARider ()
     {
-        Later (1);
+        Returning (1);
         Type ("press Canvas tapToPlay");
         EnemyMotor first = Riders[0];
         string shown = Hit (0.8f);
@@ -183,7 +165,7 @@ public class RunTests : Play
     [Fact]
     public void Fever ()
     {
-        Later (2);
+        Returning (2);
         Type ("press Canvas tapToPlay");
         Hit (0.8f);
         Hit (0.8f);
@@ -214,7 +196,7 @@ public class RunTests : Play
     [Fact]
     public void Boar ()
     {
-        Later (2);
+        Returning (2);
         Type ("press Canvas tapToPlay");
         for (int i = 0; i < 4; i++)
             Hit (0.6f);
@@ -235,7 +217,7 @@ public class RunTests : Play
     [Fact]
     public void BeingUnhorsed ()
     {
-        Later (1);
+        Returning (1);
         Type ("press Canvas tapToPlay");
         string death = Until (() => Unhorsed);
         Assert.Contains ("log: Vibrate 20 ms", death);
@@ -260,7 +242,7 @@ public class RunTests : Play
     [Fact]
     public void Revive ()
     {
-        Later (1);
+        Returning (1);
         Type ("press Canvas tapToPlay");
         Until (() => Unhorsed);
         float[] snapshot = Riders.Select (r => r.transform.position.z).ToArray ();
@@ -289,7 +271,7 @@ public class RunTests : Play
     [Fact]
     public void Retry ()
     {
-        Later (1, ("Score", 7), ("IsLevelComplete", 1));
+        Returning (1, ("Score", 7), ("IsLevelComplete", 1));
         Assert.Contains ("EarningScoreText: 7", Type ("press Canvas tapToPlay"));
         Hit (0.8f);
         Until (() => Unhorsed);
@@ -333,7 +315,7 @@ public class RunTests : Play
     [Fact]
     public void FailureSlowDownFloor ()
     {
-        Later (1, ("Speed", 37), ("NpcSpeed", 36));
+        Returning (1, ("Speed", 37), ("NpcSpeed", 36));
         foreach (var (player, riders) in new[] { (37, 36), (36, 36), (36, 36) })
         {
             Type ("press Canvas tapToPlay");
@@ -353,7 +335,7 @@ public class RunTests : Play
     [Fact]
     public void GaugeShowRulesAndFill ()
     {
-        Later (1);
+        Returning (1);
         Type ("press Canvas tapToPlay");
         EnemyMotor rider = Riders[0];
         Until (() => GaugeUp);
@@ -386,7 +368,7 @@ public class RunTests : Play
     [Fact]
     public void PraiseThresholds ()
     {
-        Later (1, ("MaxEnenmies", 5));
+        Returning (1, ("MaxEnenmies", 5));
         Type ("press Canvas tapToPlay");
         Assert.Contains ("PerfectText: OUTSTANDING", Hit (0.8f));
         Assert.Contains ("PerfectText: GOOD", Hit (0.35f));
@@ -406,7 +388,7 @@ public class RunTests : Play
     [Fact]
     public void FeverTiming ()
     {
-        Later (2);
+        Returning (2);
         Type ("press Canvas tapToPlay");
         Hit (0.8f);
         Hit (0.8f);
