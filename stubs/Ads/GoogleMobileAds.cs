@@ -38,7 +38,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
@@ -181,8 +181,8 @@ namespace GoogleMobileAds.Api
     public class NativeAd
     {
         protected readonly string source;
-        readonly Texture2D adChoices = new Texture2D (1, 1);
-        readonly List<Texture2D> images = new List<Texture2D> { new Texture2D (1, 1) };
+        readonly Texture2D adChoices = new Texture2D ();
+        readonly List<Texture2D> images = new List<Texture2D> { new Texture2D () };
 
         protected NativeAd (string source)
         {
@@ -198,7 +198,7 @@ namespace GoogleMobileAds.Api
 
     public class NativeAppInstallAd : NativeAd
     {
-        readonly Texture2D icon = new Texture2D (1, 1);
+        readonly Texture2D icon = new Texture2D ();
 
         public NativeAppInstallAd (string source) : base (source) { }
 
@@ -209,7 +209,7 @@ namespace GoogleMobileAds.Api
 
     public class NativeContentAd : NativeAd
     {
-        readonly Texture2D logo = new Texture2D (1, 1);
+        readonly Texture2D logo = new Texture2D ();
 
         public NativeContentAd (string source) : base (source) { }
 

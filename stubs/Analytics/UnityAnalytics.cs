@@ -1,7 +1,7 @@
 // Stand-in for Unity's analytics service (UnityEngine.Analytics): every call is written to the log.
 namespace UnityEngine.Analytics
 {
-    public enum Gender { Male, Female }
+    public enum Gender { Male }
 
     public static class Analytics
     {

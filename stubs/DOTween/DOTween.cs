@@ -129,11 +129,6 @@ namespace DG.Tweening
     {
         static Vector3 Lerp (Vector3 a, Vector3 b, float e) { return a + (b - a) * e; }
 
-        static Vector3 Snap (Vector3 v, bool snapping)
-        {
-            return snapping ? new Vector3 (Mathf.Round (v.x), Mathf.Round (v.y), Mathf.Round (v.z)) : v;
-        }
-
         public static Tweener DOScale (this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = Vector3.zero;
@@ -150,7 +145,7 @@ namespace DG.Tweening
         {
             Vector3 start = Vector3.zero;
             return new Tweener (target, duration, () => start = target.position,
-                e => target.position = Snap (Lerp (start, endValue, e), snapping));
+                e => target.position = Lerp (start, endValue, e));
         }
 
         public static Tweener DOAnchorPos (this RectTransform target, Vector2 endValue, float duration)

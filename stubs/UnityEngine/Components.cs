@@ -28,27 +28,9 @@ namespace UnityEngine
         public Color GetColor (string name) => colors.TryGetValue (name, out var c) ? c : Color.white;
     }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object { }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D (int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
-
-        internal static Texture2D FromBytes (byte[] data)
-        {
-            bool png = data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
-            int Read (int at) => data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
-            return png ? new Texture2D (Read (16), Read (20)) : new Texture2D (8, 8);
-        }
-    }
+    public class Texture2D : Texture { }
 
     public class AudioClip : Object { }
 
@@ -74,7 +56,6 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public float speed = 1;
         internal List<(string trigger, float seconds, string method)> events = new List<(string, float, string)> ();
         [NonSerialized] Dictionary<string, object> values = new Dictionary<string, object> ();
 
@@ -94,7 +75,6 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play () => isPlaying = true;
+        public void Play () { }
     }
 }

@@ -29,15 +29,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live () => objects.Where (g => !g.destroyed && !g.IsAsset);
 
-        internal static List<T> Active<T> ()
-        {
-            var found = new List<T> ();
-            foreach (var g in objects)
-                if (!g.destroyed && g.activeInHierarchy && !g.IsAsset)
-                    foreach (var c in g.comps)
-                        if (c is T t) found.Add (t);
-            return found;
-        }
+        internal static List<T> Active<T> () => Live ().Where (g => g.activeInHierarchy).SelectMany (g => g.comps.OfType<T> ()).ToList ();
 
         public static void Reset (string persistentDataPath)
         {
@@ -62,7 +54,7 @@ namespace UnityEngine
             Online = true;
             frameCount = 0;
             clock = fixedClock = unscaledClock = 0;
-            delta = unscaledDelta = 0;
+            delta = 0;
             Time.timeScale = 1;
             Time.fixedDeltaTime = 0.02f;
             RenderSettings.skybox = null;
@@ -230,7 +222,7 @@ namespace UnityEngine
             Call (m, want ? "OnEnable" : "OnDisable", null);
         }
 
-        internal static T Clone<T> (T original, Transform parent, bool worldStays, Vector3? position, Quaternion rotation) where T : Object
+        internal static T Clone<T> (T original, Vector3? position, Quaternion rotation) where T : Object
         {
             if (!original) throw new ArgumentException ("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -240,20 +232,15 @@ namespace UnityEngine
                 return copy;
             }
             var map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
-            Transform root = CopyTree (src.transform, parent, map);
+            Transform root = CopyTree (src.transform, null, map);
             foreach (var pair in map.ToList ())
                 if (pair.Key is Component c) {
                     CopyFields (c, pair.Value, c.GetType (), map, 0);
                     if (c is Behaviour b) ((Behaviour)pair.Value).enabled = b.enabled;
                 }
             root.name = src.name + "(Clone)";
-            if (position.HasValue) {
-                root.position = position.Value;
-                root.rotation = rotation;
-            } else if (parent == null || worldStays) {
-                root.position = src.transform.position;
-                root.rotation = src.transform.rotation;
-            }
+            root.position = position ?? src.transform.position;
+            root.rotation = position.HasValue ? rotation : src.transform.rotation;
             Awaken (root.Subtree ().Select (t => t.gameObject).Where (g => g.activeInHierarchy).ToList ());
             return (T)map[original];
         }

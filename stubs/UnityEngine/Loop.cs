@@ -13,7 +13,7 @@ namespace UnityEngine
         internal const float FrameTime = 1f / 60;
         internal static int frameCount;
         internal static double clock, fixedClock, unscaledClock;
-        internal static float delta, unscaledDelta;
+        internal static float delta;
         internal static bool inFixed;
         internal static HashSet<KeyCode> keysNow = new HashSet<KeyCode> (), keysNext = new HashSet<KeyCode> ();
         internal static List<Coroutine> routines = new List<Coroutine> ();
@@ -38,9 +38,8 @@ namespace UnityEngine
         {
             if (pendingScene >= 0) LoadPending ();
             frameCount++;
-            unscaledDelta = FrameTime;
             delta = FrameTime * Time.timeScale;
-            unscaledClock += unscaledDelta;
+            unscaledClock += FrameTime;
             clock += delta;
             (keysNow, keysNext) = (keysNext, keysNow);
             keysNext.Clear ();
@@ -80,7 +79,7 @@ namespace UnityEngine
         static void Send (string method)
         {
             foreach (var m in behaviours.ToArray ())
-                if (m.started && m.live && !m.destroyed && Method (m.GetType (), method, 0) != null) Call (m, method, null);
+                if (m.started && m.live && !m.destroyed) Call (m, method, null);
         }
 
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo> ();
@@ -205,9 +204,8 @@ namespace UnityEngine
     {
         static float scale = 1;
         public static float deltaTime => EngineHost.inFixed ? fixedDeltaTime : EngineHost.delta;
-        public static float unscaledDeltaTime => EngineHost.unscaledDelta;
+        public static float unscaledDeltaTime => EngineHost.FrameTime;
         public static float time => (float)(EngineHost.inFixed ? EngineHost.fixedClock : EngineHost.clock);
-        public static float unscaledTime => (float)EngineHost.unscaledClock;
         public static float realtimeSinceStartup => (float)EngineHost.unscaledClock;
         public static float timeScale { get => scale; set => scale = Math.Max (0, value); }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -219,14 +217,13 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public int buildIndex { get; internal set; }
-        public string name => EngineHost.SceneName (buildIndex);
+        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
         public static void LoadScene (string sceneName) => EngineHost.RequestScene (sceneName);
         public static void LoadScene (int sceneBuildIndex) => EngineHost.RequestScene (sceneBuildIndex);
-        public static Scene GetActiveScene () => new Scene { buildIndex = EngineHost.sceneIndex };
+        public static Scene GetActiveScene () => new Scene { name = EngineHost.SceneName (EngineHost.sceneIndex) };
     }
 }

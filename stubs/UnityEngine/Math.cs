@@ -21,18 +21,14 @@ namespace UnityEngine
         public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator - (Vector3 a) => new Vector3 (-a.x, -a.y, -a.z);
         public static Vector3 operator * (Vector3 a, float d) => new Vector3 (a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator * (float d, Vector3 a) => a * d;
         public static Vector3 operator / (Vector3 a, float d) => new Vector3 (a.x / d, a.y / d, a.z / d);
         public static bool operator == (Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
-        public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
-        public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0);
         public override bool Equals (object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode () => HashCode.Combine (x, y, z);
         public static float Distance (Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Cross (Vector3 a, Vector3 b) => new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Scale (Vector3 a, Vector3 b) => new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
-        public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01 (t);
         public static Vector3 Min (Vector3 a, Vector3 b) => new Vector3 (MathF.Min (a.x, b.x), MathF.Min (a.y, b.y), MathF.Min (a.z, b.z));
         public static Vector3 Max (Vector3 a, Vector3 b) => new Vector3 (MathF.Max (a.x, b.x), MathF.Max (a.y, b.y), MathF.Max (a.z, b.z));
         public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
@@ -43,14 +39,9 @@ namespace UnityEngine
         public float x, y;
         public Vector2 (float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2 (0, 0);
-        public float magnitude => MathF.Sqrt (x * x + y * y);
         public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
         public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2 (a.x - b.x, a.y - b.y);
         public static Vector2 operator * (Vector2 a, float d) => new Vector2 (a.x * d, a.y * d);
-        public static bool operator == (Vector2 a, Vector2 b) => (a - b).magnitude < 1e-5f;
-        public static bool operator != (Vector2 a, Vector2 b) => !(a == b);
-        public override bool Equals (object o) => o is Vector2 v && x == v.x && y == v.y;
-        public override int GetHashCode () => HashCode.Combine (x, y);
         public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
     }
 
@@ -78,7 +69,6 @@ namespace UnityEngine
                 float ez = MathF.Atan2 (2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
                 return new Vector3 (Deg (ex), Deg (ey), Deg (ez));
             }
-            set { this = Euler (value); }
         }
 
         static float Deg (float r) { float d = r * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d; }
@@ -129,14 +119,12 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / MathF.PI;
         public static int FloorToInt (float f) => (int)MathF.Floor (f);
         public static int CeilToInt (float f) => (int)MathF.Ceiling (f);
-        public static float Round (float f) => MathF.Round (f);
         public static float Min (float a, float b) => MathF.Min (a, b);
         public static float Max (float a, float b) => MathF.Max (a, b);
         public static int Min (int a, int b) => Math.Min (a, b);
         public static int Max (int a, int b) => Math.Max (a, b);
         public static float Sin (float f) => MathF.Sin (f);
         public static float Clamp (float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp (int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01 (float v) => Clamp (v, 0, 1);
         public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01 (t);
         public static float InverseLerp (float a, float b, float v) => a != b ? Clamp01 ((v - a) / (b - a)) : 0;

@@ -14,7 +14,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Debug
     {
@@ -33,8 +33,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -74,7 +74,6 @@ namespace UnityEngine
         internal static void Clear ()
         {
             logMessageReceived = null;
-            targetFrameRate = -1;
         }
     }
 
@@ -105,7 +104,7 @@ namespace UnityEngine
         public static int GetInt (string key, int defaultValue = 0) =>
             values.TryGetValue (key, out var v) && int.TryParse (v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         public static void SetInt (string key, int value) => Set (key, value.ToString (CultureInfo.InvariantCulture));
-        public static string GetString (string key, string defaultValue = "") => values.TryGetValue (key, out var v) ? v : defaultValue;
+        public static string GetString (string key) => values.TryGetValue (key, out var v) ? v : "";
         public static void SetString (string key, string value) => Set (key, value ?? "");
         public static bool HasKey (string key) => values.ContainsKey (key);
     }
@@ -117,7 +116,6 @@ namespace UnityEngine
         readonly bool local;
         byte[] data = Array.Empty<byte> ();
         string failure;
-        volatile bool finished;
 
         public WWW (string url)
         {
@@ -128,21 +126,20 @@ namespace UnityEngine
                 } catch (Exception e) {
                     failure = e.Message;
                 }
-                finished = true;
             });
         }
 
         public bool isDone {
             get {
                 if (local) task.Wait ();
-                return finished;
+                return task.IsCompleted;
             }
         }
         public float progress => isDone ? 1 : 0;
         public string error => isDone ? failure : null;
         public byte[] bytes => isDone ? data : Array.Empty<byte> ();
         public string text => Encoding.UTF8.GetString (bytes);
-        public Texture2D texture => Texture2D.FromBytes (bytes);
+        public Texture2D texture => new Texture2D ();
     }
 
     public static class JsonUtility
@@ -179,7 +176,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {

@@ -30,15 +30,11 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keep = true;
         }
 
-        public static T Instantiate<T> (T original) where T : Object => EngineHost.Clone (original, null, false, null, default);
-        public static T Instantiate<T> (T original, Transform parent) where T : Object => EngineHost.Clone (original, parent, false, null, default);
-        public static T Instantiate<T> (T original, Transform parent, bool worldPositionStays) where T : Object => EngineHost.Clone (original, parent, worldPositionStays, null, default);
-        public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => EngineHost.Clone (original, null, false, position, rotation);
-        public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => EngineHost.Clone (original, parent, false, position, rotation);
+        public static T Instantiate<T> (T original) where T : Object => EngineHost.Clone (original, null, default);
+        public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => EngineHost.Clone (original, position, rotation);
 
         public static T FindObjectOfType<T> () where T : Object => FindObjectsOfType<T> ().FirstOrDefault ();
-        public static T[] FindObjectsOfType<T> () where T : Object =>
-            EngineHost.Live ().Where (g => g.activeInHierarchy).SelectMany (g => g.comps.OfType<T> ()).ToArray ();
+        public static T[] FindObjectsOfType<T> () where T : Object => EngineHost.Active<T> ().ToArray ();
     }
 
     public sealed class GameObject : Object
@@ -56,7 +52,6 @@ namespace UnityEngine
             EngineHost.objects.Add (this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
         internal bool IsAsset => asset || transform.root.gameObject.asset;
@@ -71,9 +66,9 @@ namespace UnityEngine
 
         public T GetComponent<T> () => comps.OfType<T> ().FirstOrDefault ();
         public T[] GetComponents<T> () => comps.OfType<T> ().ToArray ();
-        public T GetComponentInChildren<T> (bool includeInactive = false) => GetComponentsInChildren<T> (includeInactive).FirstOrDefault ();
-        public T[] GetComponentsInChildren<T> (bool includeInactive = false) =>
-            transform.Subtree ().Select (t => t.gameObject).Where (g => includeInactive || g.activeInHierarchy).SelectMany (g => g.comps.OfType<T> ()).ToArray ();
+        public T GetComponentInChildren<T> () => GetComponentsInChildren<T> ().FirstOrDefault ();
+        public T[] GetComponentsInChildren<T> () =>
+            transform.Subtree ().Select (t => t.gameObject).Where (g => g.activeInHierarchy).SelectMany (g => g.comps.OfType<T> ()).ToArray ();
         public T GetComponentInParent<T> ()
         {
             for (Transform t = transform; t != null; t = t.parentT) {
@@ -102,11 +97,9 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T> () => gameObject.GetComponent<T> ();
-        public T[] GetComponents<T> () => gameObject.GetComponents<T> ();
-        public T GetComponentInChildren<T> (bool includeInactive = false) => gameObject.GetComponentInChildren<T> (includeInactive);
-        public T[] GetComponentsInChildren<T> (bool includeInactive = false) => gameObject.GetComponentsInChildren<T> (includeInactive);
+        public T GetComponentInChildren<T> () => gameObject.GetComponentInChildren<T> ();
+        public T[] GetComponentsInChildren<T> () => gameObject.GetComponentsInChildren<T> ();
         public T GetComponentInParent<T> () => gameObject.GetComponentInParent<T> ();
-        public bool CompareTag (string tag) => gameObject.tag == tag;
     }
 
     public class Behaviour : Component
@@ -135,8 +128,6 @@ namespace UnityEngine
             EngineHost.invokes.Add (new EngineHost.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
         public static void print (object message) => Debug.Log (message);
     }
-
-    public enum Space { World, Self }
 
     public class Transform : Component
     {
@@ -195,14 +186,8 @@ namespace UnityEngine
         internal IEnumerable<Transform> Subtree () => children.ToList ().SelectMany (c => c.Subtree ()).Prepend (this);
 
         public void Translate (float x, float y, float z) => Translate (new Vector3 (x, y, z));
-        public void Translate (Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-        public void Rotate (float x, float y, float z) => Rotate (new Vector3 (x, y, z));
-        public void Rotate (Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler (eulers);
-            else rotation = Quaternion.Euler (eulers) * rotation;
-        }
+        public void Translate (Vector3 translation) => position += rotation * translation;
+        public void Rotate (Vector3 eulers) => localRotation = localRotation * Quaternion.Euler (eulers);
     }
 
     public class RectTransform : Transform
@@ -221,7 +206,7 @@ namespace UnityEngine
     [AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage (AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute (string header) { } }
-    public class SpaceAttribute : Attribute { public SpaceAttribute () { } public SpaceAttribute (float height) { } }
+    public class SpaceAttribute : Attribute { public SpaceAttribute (float height) { } }
     public class TooltipAttribute : Attribute { public TooltipAttribute (string tooltip) { } }
     public class CreateAssetMenuAttribute : Attribute { public string menuName, fileName; public int order; }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
         static Vector3 Abs (Vector3 v) => new Vector3 (Math.Abs (v.x), Math.Abs (v.y), Math.Abs (v.z));
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -37,25 +37,19 @@ namespace UnityEngine
         public bool useGravity = true;
         public float mass = 1;
 
-        public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddForce (Vector3 force, ForceMode mode)
         {
             if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            velocity += mode switch {
-                ForceMode.Force => force * (dt / mass),
-                ForceMode.Acceleration => force * dt,
-                ForceMode.Impulse => force / mass,
-                _ => force
-            };
+            velocity += mode == ForceMode.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
         }
 
-        public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
+        public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
         {
             Vector3 dir = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float distance = Vector3.Distance (transform.position, explosionPosition);
             if (explosionRadius > 0 && distance > explosionRadius) return;
             float falloff = explosionRadius > 0 ? 1 - distance / explosionRadius : 1;
-            AddForce ((dir.sqrMagnitude > 0 ? dir.normalized : Vector3.up) * (explosionForce * falloff), mode);
+            AddForce ((dir.sqrMagnitude > 0 ? dir.normalized : Vector3.up) * (explosionForce * falloff), ForceMode.Force);
         }
     }
 

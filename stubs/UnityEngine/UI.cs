@@ -80,7 +80,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         int current;
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent ();
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent ();
         public int value {
             get => current;
             set {
