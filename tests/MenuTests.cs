@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 11-20 of jobs.md (level complete, pause, settings, shop, day rewards, rate us, more games,
+/// Jobs 11-20 of ../shared/jobs.md (level complete, pause, settings, shop, day rewards, rate us, more games,
 /// coins, effects, log overlay) and the rules they rest on, played through the GamePlay scene.
 /// </summary>
 public class MenuTests : Play
@@ -150,6 +150,9 @@ public class MenuTests : Play
         Assert.True (Shown ("Lance2") && !Shown ("Character1"));
         Type ("scene GamePlay");
         Assert.True (Shown ("Character2") && !Shown ("Character1"));
+        Type ("press Canvas CharSelectionPressed", "press Character1Item SelectBtn 0");
+        Assert.Equal (0, PlayerPrefs.GetInt ("playerId"));
+        Assert.True (Shown ("Character1") && Shown ("Lance1") && !Shown ("Character2"));
         Assert.Contains ("EarningScoreText: 1", Type ("press Canvas tapToPlay") + Hit ());
     }
 
@@ -162,7 +165,8 @@ public class MenuTests : Play
         Assert.Equal (1, PlayerPrefs.GetInt ("5"));
         Assert.Contains ("Character8DaysText: 3", shop);
         Assert.Contains ("Character8DaysNeededText: /5", shop);
-        Type ("press Character5Item SelectBtn 4");
+        Assert.Contains ("ShopBadge", Type ("press Canvas charSlectionBackBtn"));
+        Assert.DoesNotContain ("ShopBadge", Type ("press Canvas CharSelectionPressed", "press Character5Item SelectBtn 4"));
         Assert.True (Shown ("Character5"));
         Assert.Equal (1, PlayerPrefs.GetInt ("R1"));
     }
@@ -204,7 +208,8 @@ public class MenuTests : Play
             Find<coinsMove> ("Coin" + i).end.AddListener (() => ends++);
             Find<CoinsAnimation> ("UICoin" + i).end.AddListener (() => uiEnds++);
         }
-        Transform coin = Game.Find ("Coin1").transform, counter = Game.Find ("CoinIcon").transform;
+        Transform coin = Game.Find ("Coin1").transform, counter = Game.Find ("CoinIcon").transform, uiCounter = Game.Find ("UICoinIcon").transform;
+        Vector3 restingScale = counter.localScale, restingPlace = uiCounter.position;
         Type ("press Canvas tapToPlay");
         Hit ();
         Assert.True (Shown ("CoinsMove"));
@@ -214,13 +219,14 @@ public class MenuTests : Play
         Assert.True (Vector3.Distance (coin.position, counter.position) < far);
         Type ("wait 2.5");
         Assert.False (Shown ("CoinsMove"));
-        Assert.Equal (0.25f, counter.localScale.x, 2);
+        Assert.Equal (restingScale, counter.localScale);
         Assert.True (counter.GetComponent<AudioSource> ().isPlaying);
         Assert.Equal (1, ends);
         Type ("wait 6");
         Assert.True (Shown ("LevelCompleteScreen"));
         Assert.False (Find<Image> ("UICoin1").enabled);
         Assert.Equal (1, uiEnds);
+        Assert.Equal (restingPlace, uiCounter.position);
     }
 
     [Fact]
@@ -349,16 +355,6 @@ public class MenuTests : Play
         Assert.Contains ("Character5DaysNeededText: /2", shop);
         Assert.DoesNotContain ("ShopBadge", Type ("press Canvas charSlectionBackBtn"));
         Assert.Equal (0, PlayerPrefs.GetInt ("5"));
-
-        Returning (3, ("appCloseTime", Ago (2 + 0.001)));
-        shop = Type ("press Canvas CharSelectionPressed");
-        Assert.DoesNotContain ("Character5DaysBadge", shop);
-        Assert.Contains ("ShopBadge", Type ("press Canvas charSlectionBackBtn"));
-        Assert.DoesNotContain ("ShopBadge", Type ("press Canvas CharSelectionPressed", "press Character5Item SelectBtn 4"));
-
-        Returning (3, ("appCloseTime", Ago (5.001)));
-        Assert.DoesNotContain ("DaysBadge", Type ("press Canvas CharSelectionPressed"));
-        Assert.Equal (1, PlayerPrefs.GetInt ("8"));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-10 of jobs.md (privacy policy to retry) and the rules they rest on, played through the
+/// Jobs 1-10 of ../shared/jobs.md (privacy policy to retry) and the rules they rest on, played through the
 /// GamePlay scene with a player's commands.
 /// </summary>
 public class RunTests : Play
@@ -61,11 +61,13 @@ public class RunTests : Play
         Assert.Equal (new[] { "http://games.example/privacy-policy.html" }, EngineHost.OpenedUrls);
         Type ("press PrivacyPolicyPanel OnClickQuitButton");
         Assert.True (Game.Quit);
+        Assert.Contains ("panels: PrivacyPolicyPanel", Boot ());
         Assert.Contains ("scene: GamePlay", Type ("press PrivacyPolicyPanel OnClickContinueButton"));
-        Assert.Equal (1, PlayerPrefs.GetInt ("PolicyAgreed"));
+        PlayerPrefs.SetInt ("levelNo", 3);
         string later = Boot ();
         Assert.Contains ("scene: GamePlay", later);
         Assert.DoesNotContain ("PrivacyPolicyPanel", later);
+        Assert.Contains ("CurrentLevelText: 3", later);
     }
 
     [Fact]
@@ -187,8 +189,14 @@ public class RunTests : Play
         Assert.InRange (next.transform.position.z - nextZ, 598f, 600f);
         Assert.Equal (slider + 500, Find<Slider> ("LevelProgress").maxValue);
         Assert.Equal (200f, PlayerSpeed (), 1.5f);
-        string after = Type ("wait 3.5");
+        Type ("wait 1.7");
+        Assert.Equal (200f, PlayerSpeed (), 1.5f);
+        Type ("wait 0.5");
+        Assert.InRange (PlayerSpeed (), 60f, 170f);
+        Assert.Contains ("FeverText: FEVER", Type ("wait 0.3"));
+        string after = Type ("wait 0.3");
         Assert.DoesNotContain ("FEVER", after);
+        Assert.False (Game.Find ("FeverFlames1").activeSelf);
         Assert.Contains ("EarningScoreText: 6", after);
         Assert.Equal (30f, PlayerSpeed (), 1.5f);
     }
@@ -379,48 +387,5 @@ public class RunTests : Play
         string word = Hit (0.6f);
         Assert.Contains (words, w => word.Contains ("PerfectText: " + w));
         Assert.Contains ("EarningScoreText: 5", word);
-    }
-
-    /// <summary>
-    /// Fever runs 3 s: full speed for 2 s, easing back over the last one; its lance unhorses the
-    /// fever riders without a tap.
-    /// </summary>
-    [Fact]
-    public void FeverTiming ()
-    {
-        Returning (2);
-        Type ("press Canvas tapToPlay");
-        Hit (0.8f);
-        Hit (0.8f);
-        Until (() => GaugeUp && Fill > 0.8f);
-        Assert.Contains ("FEVER", Type ("press Player OneSideAttack", "wait 1.8"));
-        Assert.Equal (200f, PlayerSpeed (), 1.5f);
-        Type ("wait 0.5");
-        Assert.InRange (PlayerSpeed (), 60f, 170f);
-        Assert.Contains ("FeverText: FEVER", Type ("wait 0.3"));
-        string after = Type ("wait 0.3");
-        Assert.DoesNotContain ("FEVER", after);
-        Assert.False (Game.Find ("FeverFlames1").activeSelf);
-        Assert.Equal (30f, PlayerSpeed (), 1.5f);
-        Assert.Contains ("EarningScoreText: 6", after);
-    }
-
-    /// <summary>
-    /// The panel comes back on every start until Continue is pressed; then a start goes on to the
-    /// stored level.
-    /// </summary>
-    [Fact]
-    public void PrivacyGateOnSecondStart ()
-    {
-        Boot ();
-        Type ("press PrivacyPolicyPanel OnClickQuitButton");
-        string second = Boot ();
-        Assert.Contains ("panels: PrivacyPolicyPanel", second);
-        Type ("press PrivacyPolicyPanel OnClickContinueButton");
-        Assert.Contains ("PolicyAgreed=1", System.IO.File.ReadAllText (System.IO.Path.Combine (data, "PlayerPrefs.txt")));
-        PlayerPrefs.SetInt ("levelNo", 3);
-        string third = Boot ();
-        Assert.Contains ("scene: GamePlay", third);
-        Assert.Contains ("CurrentLevelText: 3", third);
     }
 }

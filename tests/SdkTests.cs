@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 21-28: the ad SDK, cross promotion, analytics, the SDK's sample scene and the sky demo.
+/// Jobs 21-28 of ../shared/jobs.md: the ad SDK, cross promotion, analytics, the SDK's sample scene and the sky demo.
 /// The promo lists' pick is static and outlives a start, so each test begins before the first game.
 /// </summary>
 public class SdkTests : Play
@@ -44,8 +44,8 @@ public class SdkTests : Play
     [Fact]
     public void SdkStart_KeepsItsOwnSequencesWhenThisAppIsNotListed ()
     {
-        // Boot always names this app; another app's start is staged by dropping the kept SDK, so
-        // that the Sample scene's own SDK starts under the other identifier.
+        // Started as an app that the served sequence file doesn't list, the SDK plays the sequence
+        // the scene gave it, AdMob's interstitial first.
         Assert.DoesNotContain ("Ad Sequence override", Boot ("com.zalrefen.unlisted") + Type ("scene Sample", "wait 0.5"));
         Assert.Contains ("Looking for Admob Interstitial", Type ("press Sample ButtonClick"));
     }

@@ -49,7 +49,6 @@ static class GamePlayScene
         camera.tag = "MainCamera";
         camera.AddComponent<Camera> ();
         camera.AddComponent<EZCameraShake.CameraShaker> ();
-        camera.AddComponent<Follow_Camera> ().enabled = false;
 
         game.Player = Player ();
 
@@ -181,11 +180,11 @@ static class GamePlayScene
 
         ui.charSelectionPanel = Parts.Add (canvas, "CharacterPanel", active: false);
         ui.coinsText = Parts.Label (ui.charSelectionPanel, "ShopCoinsText");
-        string[] priced = { "2", "3", "4", "6", "7" };
+        string[] priced = { "1", "2", "3", "4", "6", "7" };
         for (int i = 0; i < priced.Length; i++)
         {
             unlockSystem item = Parts.Add (ui.charSelectionPanel, "Character" + priced[i] + "Item").AddComponent<unlockSystem> ();
-            item.priceId = i;
+            item.priceId = Mathf.Max (i - 1, 0);
             item.uniqueName = priced[i];
             item.lockedBtn = Parts.Add (item.gameObject, "Character" + priced[i] + "LockedButton");
             item.priceText = Parts.Label (item.lockedBtn, "Character" + priced[i] + "PriceText");
@@ -224,6 +223,7 @@ static class GamePlayScene
     static GameObject CoinsMove (GameObject canvas)
     {
         GameObject counter = Parts.Add (canvas, "CoinIcon", 4, 8, 0);
+        counter.transform.localScale = new Vector3 (0.25f, 0.25f, 0.25f);
         SpriteRenderer icon = counter.AddComponent<SpriteRenderer> ();
         AudioSource sound = counter.AddComponent<AudioSource> ();
         counter.AddComponent<Rotate> ();
@@ -252,14 +252,13 @@ static class GamePlayScene
     {
         Image icon = Parts.Picture (screen, "UICoinIcon", new Color (1f, 0.85f, 0.1f));
         icon.transform.localPosition = new Vector3 (300, 500, 0);
-        RectTransform start = Parts.Add (screen, "UICoinsStart").AddComponent<RectTransform> ();
         for (int i = 0; i < 5; i++)
         {
             Image coin = Parts.Picture (screen, "UICoin" + (i + 1), new Color (1f, 0.85f, 0.1f));
             CoinsAnimation move = coin.gameObject.AddComponent<CoinsAnimation> ();
             move.destination = icon.gameObject;
             move.coindestination = icon;
-            move.position = start;
+            move.position = icon.GetComponent<RectTransform> ();
             move.end = new UnityEvent ();
         }
     }

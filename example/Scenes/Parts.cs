@@ -72,7 +72,7 @@ static class Parts
         return new Uri (Path.Combine (ServerFolder, file)).AbsoluteUri;
     }
 
-    public static readonly string ServerFolder = Path.Combine ((Root (AppContext.BaseDirectory) ?? Root (Directory.GetCurrentDirectory ()))?.FullName ?? Path.GetFullPath ("."), "stubs", "promo-server");
+    public static readonly string ServerFolder = Path.Combine ((Root (AppContext.BaseDirectory) ?? Root (Directory.GetCurrentDirectory ())).FullName, "stubs", "promo-server");
 
     static DirectoryInfo Root (string from)
     {
