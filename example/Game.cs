@@ -32,7 +32,6 @@ public static class Game
         EngineHost.Reset (Path.GetFullPath (dataPath));
         Directory.SetCurrentDirectory (Parts.ServerFolder);
         EngineHost.Identifier = identifier;
-        EngineHost.PrintLog = false;
         Application.logMessageReceived += (text, stack, type) =>
             logs.Append ("log: ").AppendLine (type == LogType.Log ? text : type + ": " + text);
         Register ("PrivacyPolicy", PrivacyPolicyScene.Build);

@@ -44,10 +44,6 @@ namespace UnityEngine.Advertisements
 
         public static void Show (string placementId, ShowOptions options)
         {
-            if (!IsReady (placementId)) {
-                options?.resultCallback?.Invoke (ShowResult.Failed);
-                return;
-            }
             ready = false;
             Debug.Log ("Unity Ads " + placementId + " opened");
             AdsRunner.Later (() => {

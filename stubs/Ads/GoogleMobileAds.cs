@@ -85,8 +85,8 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    // What the interstitial and the rewarded video share: a load filled on the next frame, and a
-    // show that opens a loaded ad once.
+    // What the interstitial and the rewarded video share: a load filled on the next frame, and the
+    // opening of a show, which uses the load up.
     public abstract class FullScreenAd
     {
         protected string label;
@@ -111,14 +111,11 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        protected bool Open ()
+        protected void Open ()
         {
-            if (!loaded)
-                return false;
             loaded = false;
             Debug.Log (label + " opened");
             OnAdOpening?.Invoke (this, EventArgs.Empty);
-            return true;
         }
     }
 
@@ -138,11 +135,11 @@ namespace GoogleMobileAds.Api
 
         public void Show ()
         {
-            if (Open ())
-                AdsRunner.Later (() => {
-                    Debug.Log (label + " closed");
-                    OnAdClosed?.Invoke (this, EventArgs.Empty);
-                });
+            Open ();
+            AdsRunner.Later (() => {
+                Debug.Log (label + " closed");
+                OnAdClosed?.Invoke (this, EventArgs.Empty);
+            });
         }
     }
 
@@ -170,11 +167,11 @@ namespace GoogleMobileAds.Api
 
         public void Show ()
         {
-            if (Open ())
-                AdsRunner.Later (() => {
-                    Debug.Log (label + " watched and closed: reward");
-                    OnAdRewarded?.Invoke (this, new Reward ());
-                });
+            Open ();
+            AdsRunner.Later (() => {
+                Debug.Log (label + " watched and closed: reward");
+                OnAdRewarded?.Invoke (this, new Reward ());
+            });
         }
     }
 

@@ -39,8 +39,6 @@ namespace Mobvista
 
         public void Show ()
         {
-            if (!loaded)
-                return;
             loaded = false;
             Debug.Log (label + " opened");
             AdsRunner.Later (() => {

@@ -50,8 +50,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play () => isPlaying = true;
+        public void Play () { }
     }
 
     public class Animator : Behaviour
@@ -63,7 +62,6 @@ namespace UnityEngine
         public void SetFloat (string name, float value) => values[name] = value;
         public float GetFloat (string name) => Get<float> (name);
         public void SetBool (string name, bool value) => values[name] = value;
-        public bool GetBool (string name) => Get<bool> (name);
 
         public void SetTrigger (string name)
         {

@@ -1,11 +1,9 @@
 // Stand-in for Unity's engine: the host side (what the Unity player does around the scripts): scenes, prefabs,
 // the object registry, Destroy and Instantiate. The scripts never call EngineHost.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -22,7 +20,6 @@ namespace UnityEngine
         public static string Identifier { get; set; } = "com.example.game";
         public static bool Online { get; set; } = true;
         public static bool QuitRequested { get; internal set; }
-        public static bool PrintLog { get; set; } = true;
         public static List<string> GuiLabels { get; } = new List<string> ();
         public static List<string> OpenedUrls { get; } = new List<string> ();
         public static IEnumerable<GameObject> Objects => Live ().ToList ();
@@ -163,28 +160,19 @@ namespace UnityEngine
 
         internal static void DestroyNow (Object obj)
         {
-            if (!obj) return;
-            if (obj is GameObject g) {
-                var all = g.transform.Subtree ().Select (t => t.gameObject).ToList ();
-                var ms = all.SelectMany (o => o.comps.OfType<MonoBehaviour> ()).ToList ();
-                foreach (var m in ms.Where (m => m.live)) {
-                    m.live = false;
-                    Call (m, "OnDisable", null);
-                }
-                foreach (var m in ms.Where (m => m.awoken)) Call (m, "OnDestroy", null);
-                g.transform.parentT?.children.Remove (g.transform);
-                foreach (var o in all) {
-                    o.destroyed = true;
-                    o.comps.ForEach (c => c.destroyed = true);
-                }
-            } else if (obj is Component c && !(c is Transform)) {
-                if (c is MonoBehaviour m) {
-                    if (m.live) Call (m, "OnDisable", null);
-                    if (m.awoken) Call (m, "OnDestroy", null);
-                }
-                c.gameObject.comps.Remove (c);
-                c.destroyed = true;
-            } else if (!(obj is Component)) obj.destroyed = true;
+            if (!(obj is GameObject g) || !g) return;
+            var all = g.transform.Subtree ().Select (t => t.gameObject).ToList ();
+            var ms = all.SelectMany (o => o.comps.OfType<MonoBehaviour> ()).ToList ();
+            foreach (var m in ms.Where (m => m.live)) {
+                m.live = false;
+                Call (m, "OnDisable", null);
+            }
+            foreach (var m in ms.Where (m => m.awoken)) Call (m, "OnDestroy", null);
+            g.transform.parentT?.children.Remove (g.transform);
+            foreach (var o in all) {
+                o.destroyed = true;
+                o.comps.ForEach (c => c.destroyed = true);
+            }
         }
 
         internal static void ChangeActive (GameObject go, Action change)
@@ -225,17 +213,12 @@ namespace UnityEngine
         internal static T Clone<T> (T original, Vector3? position, Quaternion rotation) where T : Object
         {
             if (!original) throw new ArgumentException ("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) {
-                var copy = (T)original.Copy ();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject;
             var map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
             Transform root = CopyTree (src.transform, null, map);
             foreach (var pair in map.ToList ())
                 if (pair.Key is Component c) {
-                    CopyFields (c, pair.Value, c.GetType (), map, 0);
+                    CopyFields (c, pair.Value, c.GetType (), map);
                     if (c is Behaviour b) ((Behaviour)pair.Value).enabled = b.enabled;
                 }
             root.name = src.name + "(Clone)";
@@ -278,41 +261,27 @@ namespace UnityEngine
         static bool Storable (Type t)
         {
             if (t.IsArray) return Storable (t.GetElementType ());
-            if (t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) return Storable (t.GetGenericArguments ()[0]);
-            return t.IsValueType || t == typeof (string) || typeof (Object).IsAssignableFrom (t)
-                || t.IsClass && t.IsDefined (typeof (SerializableAttribute), false) && t.Assembly != typeof (object).Assembly && !typeof (Delegate).IsAssignableFrom (t);
+            return t.IsValueType || t == typeof (string) || typeof (Object).IsAssignableFrom (t);
         }
 
-        static void CopyFields (object from, object to, Type type, Dictionary<object, object> map, int depth)
+        static void CopyFields (object from, object to, Type type, Dictionary<object, object> map)
         {
             foreach (var f in Stored (type))
-                f.SetValue (to, CopyValue (f.GetValue (from), map, depth));
+                f.SetValue (to, CopyValue (f.GetValue (from), map));
         }
 
-        static object CopyValue (object v, Dictionary<object, object> map, int depth)
+        static object CopyValue (object v, Dictionary<object, object> map)
         {
             switch (v) {
-            case null:
-            case string _:
-                return v;
             case Object o:
                 return map.TryGetValue (o, out var mapped) ? mapped : o;
             case Array a:
                 var array = (Array)a.Clone ();
                 if (!a.GetType ().GetElementType ().IsPrimitive)
-                    for (int i = 0; i < a.Length; i++) array.SetValue (CopyValue (a.GetValue (i), map, depth), i);
+                    for (int i = 0; i < a.Length; i++) array.SetValue (CopyValue (a.GetValue (i), map), i);
                 return array;
-            case IList l when v.GetType ().IsGenericType && v.GetType ().GetGenericTypeDefinition () == typeof (List<>):
-                var list = (IList)Activator.CreateInstance (v.GetType ());
-                foreach (var item in l) list.Add (CopyValue (item, map, depth));
-                return list;
             }
-            Type t = v.GetType ();
-            if (t.IsValueType || !Storable (t) || depth > 10) return v;
-            var copy = t.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-                ? Activator.CreateInstance (t, true) : RuntimeHelpers.GetUninitializedObject (t);
-            CopyFields (v, copy, t, map, depth + 1);
-            return copy;
+            return v;
         }
     }
 }

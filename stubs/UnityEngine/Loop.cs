@@ -127,8 +127,7 @@ namespace UnityEngine
                 Debug.LogError ("Coroutine couldn't be started because the the game object '" + m.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = m };
-            c.stack.Push (routine);
+            var c = new Coroutine { owner = m, routine = routine };
             routines.Add (c);
             Step (c);
             return c;
@@ -136,45 +135,32 @@ namespace UnityEngine
 
         static void Step (Coroutine c)
         {
-            while (c.stack.Count > 0) {
-                IEnumerator e = c.stack.Peek ();
-                bool more;
-                try {
-                    more = e.MoveNext ();
-                } catch (Exception ex) {
-                    Debug.LogException (ex);
-                    break;
-                }
-                if (!more) {
-                    c.stack.Pop ();
-                    continue;
-                }
-                if (e.Current is IEnumerator inner) {
-                    c.stack.Push (inner);
-                    continue;
-                }
-                c.wait = e.Current;
+            bool more;
+            try {
+                more = c.routine.MoveNext ();
+            } catch (Exception ex) {
+                Debug.LogException (ex);
+                more = false;
+            }
+            if (more) {
+                c.wait = c.routine.Current;
                 c.frame = frameCount;
                 if (c.wait is WaitForSeconds w) c.until = clock + w.seconds;
                 return;
             }
-            c.done = true;
             routines.Remove (c);
         }
 
         static void RunRoutines ()
         {
             foreach (var c in routines.ToList ()) {
-                if (c.done) continue;
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) {
-                    c.done = true;
                     routines.Remove (c);
                     continue;
                 }
                 bool ready = c.frame < frameCount && c.wait switch {
                     WaitForSeconds _ => clock >= c.until - 1e-9,
                     WWW w => w.isDone,
-                    Coroutine other => other.done,
                     _ => true
                 };
                 if (ready) Step (c);
@@ -187,11 +173,10 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal Stack<IEnumerator> stack = new Stack<IEnumerator> ();
+        internal IEnumerator routine;
         internal object wait;
         internal double until;
         internal int frame;
-        internal bool done;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

@@ -88,10 +88,6 @@ namespace UnityEngine
             return v + t * q.w + Vector3.Cross (u, t);
         }
 
-        public static bool operator == (Quaternion a, Quaternion b) => MathF.Abs (a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-        public static bool operator != (Quaternion a, Quaternion b) => !(a == b);
-        public override bool Equals (object o) => o is Quaternion q && this == q;
-        public override int GetHashCode () => HashCode.Combine (x, y, z, w);
         public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
     }
 

@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine: Debug, Application, PlayerPrefs (a key=value file), WWW, JsonUtility, Input,
 // Screen, RenderSettings and the immediate-mode GUI labels (GUILayout.Label).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -27,9 +26,7 @@ namespace UnityEngine
 
         static void Write (LogType type, object message, string stackTrace)
         {
-            string text = message?.ToString () ?? "Null";
-            if (EngineHost.PrintLog) Console.WriteLine (type == LogType.Log ? text : type + ": " + text);
-            Application.Raise (text, stackTrace, type);
+            Application.Raise (message?.ToString () ?? "Null", stackTrace, type);
         }
     }
 
@@ -44,7 +41,7 @@ namespace UnityEngine
 
         public static string identifier => EngineHost.Identifier;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static string persistentDataPath { get; internal set; } = Path.Combine (Path.GetTempPath (), "engine-standin");
+        public static string persistentDataPath { get; internal set; }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability =>
             EngineHost.Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
@@ -81,8 +78,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, string> values = new Dictionary<string, string> ();
         static string FilePath => Path.Combine (Application.persistentDataPath, "PlayerPrefs.txt");
-
-        static PlayerPrefs () => Load ();
 
         internal static void Load ()
         {
@@ -156,15 +151,12 @@ namespace UnityEngine
             if (t == typeof (bool)) return e.ValueKind == JsonValueKind.True;
             if (t.IsEnum) return e.ValueKind == JsonValueKind.Number ? Enum.ToObject (t, e.GetInt64 ()) : Enum.Parse (t, e.GetString ());
             if (t.IsPrimitive) return Convert.ChangeType (e.GetDouble (), t, CultureInfo.InvariantCulture);
-            if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) {
-                Type item = t.IsArray ? t.GetElementType () : t.GetGenericArguments ()[0];
+            if (t.IsArray) {
+                Type item = t.GetElementType ();
                 var items = e.ValueKind == JsonValueKind.Array ? e.EnumerateArray ().Select (x => Read (x, item)).ToList () : new List<object> ();
                 var array = Array.CreateInstance (item, items.Count);
                 for (int i = 0; i < items.Count; i++) array.SetValue (items[i], i);
-                if (t.IsArray) return array;
-                var list = (IList)Activator.CreateInstance (t);
-                foreach (var x in array) list.Add (x);
-                return list;
+                return array;
             }
             object o = Activator.CreateInstance (t, true);
             if (e.ValueKind != JsonValueKind.Object) return o;

@@ -13,7 +13,6 @@ namespace UnityEngine
         string objName;
         public virtual string name { get => objName; set => objName = value; }
         public override string ToString () => name + " (" + GetType ().FullName + ")";
-        internal Object Copy () => (Object)MemberwiseClone ();
 
         static bool Dead (Object o) => o is null || o.destroyed;
         public static bool operator == (Object a, Object b) => Dead (a) || Dead (b) ? Dead (a) && Dead (b) : ReferenceEquals (a, b);

@@ -35,12 +35,11 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1;
 
         public void AddForce (Vector3 force, ForceMode mode)
         {
             if (isKinematic) return;
-            velocity += mode == ForceMode.Impulse ? force / mass : force * (Time.fixedDeltaTime / mass);
+            velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
         }
 
         public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
@@ -102,15 +101,8 @@ namespace UnityEngine
             var boxes = cols.Select (c => c.Bounds ()).ToList ();
             var now = new HashSet<(Collider, Collider)> (PairComparer.Instance);
             var started = new List<(Collider, Collider, Vector3)> ();
-            Vector3 lo = boxes.Aggregate (Vector3.one * float.MaxValue, (m, b) => Vector3.Min (m, b.min));
-            Vector3 hi = boxes.Aggregate (Vector3.one * float.MinValue, (m, b) => Vector3.Max (m, b.max));
-            Vector3 spread = hi - lo;
-            int axis = spread.z >= spread.x && spread.z >= spread.y ? 2 : spread.x >= spread.y ? 0 : 1;
-            float On (Vector3 v) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
-            int[] order = Enumerable.Range (0, cols.Count).OrderBy (i => On (boxes[i].min)).ToArray ();
-            for (int oi = 0; oi < order.Length; oi++)
-                for (int oj = oi + 1; oj < order.Length && On (boxes[order[oj]].min) <= On (boxes[order[oi]].max); oj++) {
-                    int i = Math.Min (order[oi], order[oj]), j = Math.Max (order[oi], order[oj]);
+            for (int i = 0; i < cols.Count; i++)
+                for (int j = i + 1; j < cols.Count; j++) {
                     var (a, b) = (boxes[i], boxes[j]);
                     if (cols[i].gameObject == cols[j].gameObject || a.max.x < b.min.x || b.max.x < a.min.x
                         || a.max.y < b.min.y || b.max.y < a.min.y || a.max.z < b.min.z || b.max.z < a.min.z) continue;

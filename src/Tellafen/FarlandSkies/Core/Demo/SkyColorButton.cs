@@ -7,7 +7,7 @@ namespace Tellafen.FarlandSkies.Core.Demo
     /// </summary>
     public class SkyColorButton : BaseColorButton
     {
-        public string ColorProperty = "_Tint";
+        public string ColorProperty;
 
         public override void ChangeColor(Color color)
         {
