@@ -58,9 +58,8 @@ namespace UnityEngine
         internal List<(string trigger, float seconds, string method)> events = new List<(string, float, string)> ();
         [NonSerialized] Dictionary<string, object> values = new Dictionary<string, object> ();
 
-        T Get<T> (string name) => values.TryGetValue (name, out var v) && v is T t ? t : default;
         public void SetFloat (string name, float value) => values[name] = value;
-        public float GetFloat (string name) => Get<float> (name);
+        public float GetFloat (string name) => values.TryGetValue (name, out var v) && v is float f ? f : 0;
         public void SetBool (string name, bool value) => values[name] = value;
 
         public void SetTrigger (string name)
