@@ -146,6 +146,8 @@ public static class Game
             return Find (word) ?? throw new ArgumentException ("no object " + word);
         if (typeof (Component).IsAssignableFrom (type))
             return Find (word)?.GetComponents<Component> ().FirstOrDefault (type.IsInstanceOfType) ?? throw new ArgumentException ("no " + type.Name + " on " + word);
+        if (type.IsEnum)
+            return Enum.Parse (type, word, true);
         return Convert.ChangeType (word, type, CultureInfo.InvariantCulture);
     }
 
