@@ -84,10 +84,9 @@ public class CoinsAnimation : MonoBehaviour
             // Zero-duration tween pins the counter to the anchored position of position on every
             // update.
             coindestination.gameObject.GetComponent<RectTransform>().DOAnchorPos(position.anchoredPosition, 0);
-            count++;
-            Invoke("endcoins", 1f);
         });
-      
+        count++;
+        Invoke("endcoins", 1f);
     }
     void endcoins() {
         // Shared across coins, so end fires only once the count passes 10, then the count starts

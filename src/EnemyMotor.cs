@@ -39,10 +39,10 @@ public class EnemyMotor : MonoBehaviour
         player = GameManager.instance.Player;
         eAnimator = humanCharacter.GetComponent<Animator>();
         horseAnim = GetComponent<Animator>();
-        positionVector = transform.position;
 
         // Only x is forced to xPos; y and the starting z stay from placement.
         transform.position = new Vector3(xPos, transform.position.y, transform.position.z);
+        positionVector = transform.position;
         NpcSpeed();
 
         horseAnimSpeed();
@@ -208,11 +208,11 @@ public class EnemyMotor : MonoBehaviour
             if (!isFevered)
             {
                 GameManager.instance.deadNpcCount++;
+            if (oneSideHurdleSpawner.instance != null)
+            {
                 // Clears the slot by death order, not by which enemy died; the index is one less
                 // than the new count.
                 oneSideHurdleSpawner.instance.enemies[GameManager.instance.deadNpcCount - 1] = null;
-            if (oneSideHurdleSpawner.instance != null)
-            {
                 oneSideHurdleSpawner.instance.SpawnObject();
             }
             if (GameManager.instance.isPerfect)

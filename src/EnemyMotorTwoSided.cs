@@ -33,12 +33,12 @@ public class EnemyMotorTwoSided : MonoBehaviour
         player = GameManager.instance.Player;
         eAnimator = transform.GetChild(0).GetComponent<Animator>();
         horseAnim = GetComponent<Animator>();
-        positionVector = transform.position;
 
         // Runs before the speed is set and needs eAnimator, so it must come after the GetChild
         // lookup.
         enemyCheck();
         transform.position = new Vector3(xPos, transform.position.y, transform.position.z);
+        positionVector = transform.position;
         // Fixed speed; NpcSpeed is never called here.
         Speed = 50f;
 
@@ -172,7 +172,7 @@ public class EnemyMotorTwoSided : MonoBehaviour
 
     public void Attack()
     {
-        if (!GameManager.instance.isPlayerDead)
+        if (!GameManager.instance.isPlayerDead && !isEnemyDead)
         {
             if (isRightEnemy)
             {

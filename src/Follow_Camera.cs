@@ -22,7 +22,7 @@ public class Follow_Camera : MonoBehaviour
     {
         if (transition < 1)
         {
-            transform.Translate(-transform.forward * Time.deltaTime * 10);
+            transform.Translate(-Vector3.forward * Time.deltaTime * 10);
             transition += Time.deltaTime * 1 / animationDuration;
         }
     }

@@ -85,6 +85,7 @@ public class HurdleSpawnManager : MonoBehaviour
 			}
 			GameManager.instance.enemiesCount++;
 		}
+		spawnPoint = new Vector3 (spawnPoint.x, spawnPoint.y, spawnPoint.z + HurdleDistance);
 	}
 
 	void Init_Data ()
@@ -104,7 +105,7 @@ public class HurdleSpawnManager : MonoBehaviour
 		// MaxEnenmies it places the finish point 1.5 spacings short of that slot; for example,
 		// spacing 30 and slot z 400 give 355. After that, calls do nothing.
 		if (GameManager.instance.enemiesCount <= lvlMnager.instance.MaxEnenmies) {
-			count = Mathf.FloorToInt (UnityEngine.Random.Range (0, 1));
+			count = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
 			if (count == 1) {
 				tem = rightEnemies;
 				i = 1;

@@ -20,9 +20,8 @@ public class OfflineTimeManager : MonoBehaviour {
 
         ulong now = (ulong) DateTime.Now.Ticks;
 
-        // Unsigned subtraction wraps to a huge value if the clock now reads earlier than the saved
-        // time.
-        var diff = now - lastSavedTime;
+        // Negative if the clock now reads earlier than the saved time.
+        var diff = (long) now - (long) lastSavedTime;
 
         // Integer division drops partial seconds before the result is stored as a float.
         timeInSeconds = diff / TimeSpan.TicksPerSecond;

@@ -20,6 +20,7 @@ public class PathChunk : MonoBehaviour
         
         parent = transform.parent.gameObject;
         // Checks once per second, starting one second after enable, rather than every frame.
+        CancelInvoke("DistanceCheck");
         InvokeRepeating("DistanceCheck", 1f, 1f);
     }
 

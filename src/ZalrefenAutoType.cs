@@ -12,6 +12,7 @@ public class ZalrefenAutoType : MonoBehaviour {
 	{
 		message = messg;
 		txt.text = string.Empty;
+		StopAllCoroutines ();
 		StartCoroutine (TypeText (txt));
 	}
 

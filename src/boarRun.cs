@@ -23,8 +23,8 @@ public class boarRun : MonoBehaviour {
         mainCam = Camera.main.gameObject;
         player = GameManager.instance.Player;
         horseAnim = GetComponent<Animator>();
-        positionVector = transform.position;
 		transform.position = new Vector3 (xPos,transform.position.y,transform.position.z);
+        positionVector = transform.position;
         NpcSpeed();
 	}	
 

@@ -76,18 +76,16 @@ public class coinsMove : MonoBehaviour
     static int count = 0;
     private void destroy()
     {
-        // OnUpdate runs every frame of the 0.1 s tween, so count and the Invoke repeat per frame,
-        // not once per coin.
         coindestination.transform.DOScale(new Vector3(0.25f, 0.25f, 0.25f), 0.1f).SetEase(Ease.Linear).OnUpdate(() =>
         {
             transform.position = position.position;
-            count += 1;
-            Invoke("endcoins", 1);
             if (isLastCoin)
             {
                 parent.SetActive(false);
             }
         });
+        count += 1;
+        Invoke("endcoins", 1);
     }
     private void endcoins()
     {

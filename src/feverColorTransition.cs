@@ -29,7 +29,7 @@ public class feverColorTransition : MonoBehaviour {
 
         else if (transition >= 1 && transition < 2)
         {
-            colorChangeToWhite(transition);
+            colorChangeToWhite(transition - 1);
             transition += Time.deltaTime * 1 / animTime;
         }
 

@@ -28,7 +28,7 @@ public class feverColorTransitionImg : MonoBehaviour
         }
         else if (transition >= 1f && transition < 2)
         {
-            colorChangeToWhite(transition);
+            colorChangeToWhite(transition - 1);
             transition += Time.deltaTime * 1 / animTime;
         }
         else if (transition >= 2)

@@ -198,16 +198,23 @@ public class MenuTests : Play
         Assert.Equal ("https://play.google.com/store/apps/developer?id=Zalrefen", EngineHost.OpenedUrls.Last ());
     }
 
+    /// <summary>
+    /// The end events wait for more than ten coins to land: three hits' coins and three level
+    /// ends' coins give one each, whatever count an earlier game left.
+    /// </summary>
     [Fact]
     public void CoinsFlying ()
     {
-        Returning (1, ("MaxEnenmies", 1));
+        Returning (1, ("MaxEnenmies", 3));
         int ends = 0, uiEnds = 0;
-        for (int i = 1; i <= 5; i++)
+        void Listen ()
         {
-            Find<coinsMove> ("Coin" + i).end.AddListener (() => ends++);
-            Find<CoinsAnimation> ("UICoin" + i).end.AddListener (() => uiEnds++);
+            for (int i = 1; i <= 5; i++)
+                Find<CoinsAnimation> ("UICoin" + i).end.AddListener (() => uiEnds++);
         }
+        for (int i = 1; i <= 5; i++)
+            Find<coinsMove> ("Coin" + i).end.AddListener (() => ends++);
+        Listen ();
         Transform coin = Game.Find ("Coin1").transform, counter = Game.Find ("CoinIcon").transform, uiCounter = Game.Find ("UICoinIcon").transform;
         Vector3 restingScale = counter.localScale, restingPlace = uiCounter.position;
         Type ("press Canvas tapToPlay");
@@ -217,16 +224,25 @@ public class MenuTests : Play
         Type ("wait 1");
         Assert.Equal (0.3f, coin.localScale.x, 2);
         Assert.True (Vector3.Distance (coin.position, counter.position) < far);
-        Type ("wait 2.5");
+        Type ("wait 1.5");
         Assert.False (Shown ("CoinsMove"));
         Assert.Equal (restingScale, counter.localScale);
         Assert.True (counter.GetComponent<AudioSource> ().isPlaying);
+        Hit (0.6f);
+        Hit (0.6f);
+        Type ("wait 9.5");
         Assert.Equal (1, ends);
-        Type ("wait 6");
         Assert.True (Shown ("LevelCompleteScreen"));
         Assert.False (Find<Image> ("UICoin1").enabled);
-        Assert.Equal (1, uiEnds);
         Assert.Equal (restingPlace, uiCounter.position);
+        for (int i = 0; i < 2; i++)
+        {
+            Returning (1, ("MaxEnenmies", 1));
+            Listen ();
+            Win ();
+            Type ("wait 5");
+        }
+        Assert.Equal (1, uiEnds);
     }
 
     [Fact]
@@ -254,7 +270,7 @@ public class MenuTests : Play
             text.Add (Find<Text> ("FeverText").color);
             blink.Add (Find<Image> ("FeverBlinkPanel").color);
         }
-        Assert.True (text.Min (c => c.g) < 0.6f && text.Count (c => c == Color.white) >= 4);
+        Assert.True (text.Min (c => c.g) < 0.6f && text.Max (c => c.g) > 0.9f);
         Assert.True (blink.Max (c => c.b) - blink.Min (c => c.b) > 0.5f);
 
         Hit ();

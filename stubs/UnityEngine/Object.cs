@@ -125,6 +125,8 @@ namespace UnityEngine
         public void Invoke (string methodName, float time) => InvokeRepeating (methodName, time, -1);
         public void InvokeRepeating (string methodName, float time, float repeatRate) =>
             EngineHost.invokes.Add (new EngineHost.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
+        public void CancelInvoke (string methodName) => EngineHost.invokes.RemoveAll (i => i.owner == this && i.method == methodName);
+        public void StopAllCoroutines () => EngineHost.routines.RemoveAll (c => c.owner == this);
         public static void print (object message) => Debug.Log (message);
     }
 
