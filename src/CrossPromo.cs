@@ -48,7 +48,7 @@ public class CrossPromo : MonoBehaviour {
 
 		foreach (Canvas canvas in canvases) {
 			
-			if(thisCanv.sortingOrder <= canvas.sortingOrder)
+			if(canvas != thisCanv && thisCanv.sortingOrder <= canvas.sortingOrder)
 				thisCanv.sortingOrder = canvas.sortingOrder + 1;
 		}
 
@@ -173,7 +173,7 @@ public class CrossPromo : MonoBehaviour {
 		if (!network)
 			return;
 		
-		if (!www.isDone) {
+		if (www == null || !www.isDone) {
 			Debug.Log ("Zalrefen Int: no ads available");
 			return;
 		}

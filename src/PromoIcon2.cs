@@ -127,7 +127,7 @@ public class PromoIcon2 : MonoBehaviour {
 
 		WWW www = new WWW (thumbURL);
 		yield return www;
-		if (www.progress == 1) {
+		if (www.error == null) {
 			promoImage.texture = www.texture;
 			GetComponent<CanvasGroup > ().alpha = 1;
 		}

@@ -158,19 +158,23 @@ public class ZalrefenSdk : MonoBehaviour
             while (!Geturl.isDone)
                 yield return null;
             if (string.IsNullOrEmpty (Geturl.error)) {
-                Gameslist = JsonUtility.FromJson<AllGamesData> (Geturl.text);
+                try {
+                    Gameslist = JsonUtility.FromJson<AllGamesData> (Geturl.text);
 
-                string BundleName = Application.identifier;
+                    string BundleName = Application.identifier;
 
-                // Only the first matching bundle id counts. The loop exits right after
-                // initialize() so initialize() is not reached a second time below.
-                for (int i = 0; i < Gameslist.AllBundleIds.Length; i++) {
-                    if (BundleName == Gameslist.AllBundleIds [i]) {
-                        adSequences = Gameslist.Adsequence;
-                        Debug.Log ("Ad Sequence override from + " + JsonAddress);
-                        initialize ();
-                        yield break;
+                    // Only the first matching bundle id counts. The loop exits right after
+                    // initialize() so initialize() is not reached a second time below.
+                    for (int i = 0; i < Gameslist.AllBundleIds.Length; i++) {
+                        if (BundleName == Gameslist.AllBundleIds [i]) {
+                            adSequences = Gameslist.Adsequence;
+                            Debug.Log ("Ad Sequence override from + " + JsonAddress);
+                            initialize ();
+                            yield break;
+                        }
                     }
+                } catch (Exception e) {
+                    Debug.Log (e, this);
                 }
                 initialize ();
             } else {
@@ -194,7 +198,7 @@ public class ZalrefenSdk : MonoBehaviour
     {
 
         bundleIdentifier = Application.identifier;
-        if (_instance == null) {
+        if (_instance == null || _instance == this) {
             _instance = this;
             StartCoroutine (FecthJsonForNewAdsequence ());
 
@@ -259,8 +263,22 @@ public class ZalrefenSdk : MonoBehaviour
     {
         if (!initialized) {
 
-            // Mobvista and Unity Ads IDs are only assigned in the non-Amazon branch.
-            if (androidStore == AndroidStore.Amazon) {
+            // Mobvista and Unity Ads IDs are only assigned in the non-Amazon branches.
+            if (Application.platform == RuntimePlatform.IPhonePlayer) {
+                RequestNativeAdvanced ();
+                store = "apple";
+                moreFunURL = aSMoreFunURL;
+                rateUsURL = aSRateUsURL;
+                admobBannerID = aSAdmobBannerID;
+                admobInterstitialID = aSAdmobInterstitialID;
+                admobHouseInterstitialID = aSAdmobHouseInterstitialID;
+                admobRewardedID = aSAdmobRewardedID;
+                MobVistaAppID = asMobVistaAppID;
+                MobVistaApiKey = asMobVistaApiKey;
+                MobVistaInterstitialID = asMobVistaInterstitialID;
+                MobVistaRewardedID = asMobVistaRewardedID;
+                unityAdsID = aSUnityAdsID;
+            } else if (androidStore == AndroidStore.Amazon) {
                 store = "amazon";
                 rateUsURL = amRateUsURL + bundleIdentifier;
                 moreFunURL = rateUsURL + "&showAll=1";
@@ -425,7 +443,7 @@ public class ZalrefenSdk : MonoBehaviour
         if (adSequences.Length - 1 >= sequenceId) {
 
             var current_sequence = adSequences [sequenceId];
-            current_sequence.Count = PlayerPrefs.GetInt ("CurrentSequence" + sequenceId, 0);
+            current_sequence.Count = PlayerPrefs.GetInt ("CurrentSequence" + sequenceId, 0) % current_sequence.adSequence.Length;
             Debug.Log ("Current Seq" + current_sequence.Count);
             // The show is skipped only when the sequence has skipFirst set and IsFirst is also
             // true.
@@ -703,7 +721,7 @@ public class ZalrefenSdk : MonoBehaviour
 
     public void RequestMobVistaInterstitial ()
     {
-        mobvista.requestMobVistaInterstitial (gpMobVistaInterstitialID);
+        mobvista.requestMobVistaInterstitial (MobVistaInterstitialID);
     }
 
     public void RequestMobVistaRewarded ()
@@ -775,7 +793,7 @@ public class ZalrefenSdk : MonoBehaviour
 
     public void RequestNativeAdvanced ()
     {
-        adMob.RequestNativeAdvanced (gpNativeAdvancedID);
+        adMob.RequestNativeAdvanced (Application.platform == RuntimePlatform.IPhonePlayer ? aSNativeAdvancedID : gpNativeAdvancedID);
     }
 
     /// <summary>

@@ -58,6 +58,9 @@ public class SdkTests : Play
         Assert.Equal (1, PlayerPrefs.GetInt ("CurrentSequence0"));
         Assert.Contains ("log: Admob interstitial admob-interstitial-lancejoust opened", Type ("press Sample ButtonClick"));
         Assert.Equal (2, PlayerPrefs.GetInt ("CurrentSequence0"));
+        PlayerPrefs.SetInt ("CurrentSequence0", 6);
+        Assert.Contains ("Looking for Zalrefen Interstitial", Type ("press Sample ButtonClick"));
+        Assert.Equal (3, PlayerPrefs.GetInt ("CurrentSequence0"));
     }
 
     [Fact]
@@ -120,7 +123,12 @@ public class SdkTests : Play
     [Fact]
     public void CrossPromotion_ShowsTheNextGameOpensItAndFetchesTheNext ()
     {
-        Sample ();
+        CrossPromo.pickGame = 1;
+        Boot ();
+        string first = Type ("press CrossPromoPanel showZalrefenAds", "press CrossPromoPanel showZalrefenAds", "press CrossPromoPanel showZalrefenAds");
+        Assert.DoesNotContain ("Exception", first);
+        Assert.Contains ("CrossPromoTitle: Castle Siege: storm the walls!", first);
+        Type ("press CrossPromoPanel closePromoGame", "scene Sample", "wait 0.5");
         string shown = Type ("press TestPromo btnZalrefenShowAds");
         Assert.Contains ("CrossPromoPanel", shown);
         Assert.Contains ("CrossPromoTitle: Sky Racer: race the clouds!", shown);
