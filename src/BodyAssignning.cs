@@ -12,10 +12,10 @@ public class bodyAssignning : MonoBehaviour
     public GameObject[] Env_5bodys;
     public GameObject[] Env_6bodys;
     public Rigidbody[] rigidBodys;
-    bool flag;
+    bool bodyChosen;
     private void OnEnable() {
-        // flag makes this run only on the first enable, so re-enabling keeps the same body.
-        if(!flag)
+        // bodyChosen makes this run only on the first enable, so re-enabling keeps the same body.
+        if(!bodyChosen)
         {
            
 
@@ -61,7 +61,7 @@ public class bodyAssignning : MonoBehaviour
                 item.useGravity = false;
                 item.isKinematic = true;
             }
-            flag = true;
+            bodyChosen = true;
         }
     }
 

@@ -28,7 +28,7 @@ public class DataManager : MonoBehaviour {
         get { return PlayerPrefs.GetInt ("levelNo"); }
     }
 
-    public int getMaxEnenmies
+    public int getMaxEnemies
     {
         set { PlayerPrefs.SetInt ("MaxEnenmies", value); }
         get { return PlayerPrefs.GetInt ("MaxEnenmies"); }
@@ -129,7 +129,7 @@ public class DataManager : MonoBehaviour {
             // first.
             instance.getLevelNo = 1;
 
-            getMaxEnenmies = 3;
+            getMaxEnemies = 3;
             getPlayerSpeed = 30;
             getHurdleDistance = 200;
 

@@ -24,7 +24,7 @@ public class EnemyMotor : MonoBehaviour
     public float distToAttack = 55f;
     public float distToDetectEnemy = 55f;
     private string attack_Right = "RightAttack";
-    Transform temp;
+    Transform rider;
     Animator horseAnim;
     float horseAnimMul;
     float attackMul;
@@ -229,12 +229,12 @@ public class EnemyMotor : MonoBehaviour
             // Scores also run for fevered kills, which skip the count, spawn and perfect logic
             // above.
             GameManager.instance.addScore(isFevered);
-            temp = humanCharacter.transform;
-            temp.parent = null;
+            rider = humanCharacter.transform;
+            rider.parent = null;
             lanceUnParrenting();
             // When the last enemy of the level dies, the player speeds up to 1.5 times this
             // enemy's speed.
-            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnenmies)
+            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnemies)
             {
                 player.GetComponent<playerMotor>().Speed = Speed * 1.5f;
             }
@@ -245,14 +245,14 @@ public class EnemyMotor : MonoBehaviour
 
             // With fever, deadNpcCount is not raised here, so this depends on the count already
             // being at the maximum.
-            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnenmies && isFevered)
+            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnemies && isFevered)
             {
                 GameManager.instance.feveredEnemyCounter++;
                 // The third fevered kill at the maximum stops the finish point.
                 if (GameManager.instance.feveredEnemyCounter == 3)
                 {
 
-                    oneSideHurdleSpawner.instance.tempFinish.GetComponent<endPointMove>().Speed = 0;
+                    oneSideHurdleSpawner.instance.spawnedFinish.GetComponent<endPointMove>().Speed = 0;
                 }
             }
 
@@ -270,16 +270,16 @@ public class EnemyMotor : MonoBehaviour
     private void onDeath()
     {
         // The rider is destroyed after the horse, leaving time for the lance jump that reads
-        // temp's children.
-        Destroy(temp.gameObject, 2.5f);
+        // rider's children.
+        Destroy(rider.gameObject, 2.5f);
         Destroy(gameObject ,2f);
     }
 
     void lanceUnParrenting()
     {
         lanceInsPoint_Right.transform.parent = null;
-        // Jumps the lance to the rider's second child; temp must have at least two children.
-        lanceInsPoint_Right.transform.DOJump(temp.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
+        // Jumps the lance to the rider's second child; rider must have at least two children.
+        lanceInsPoint_Right.transform.DOJump(rider.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
     }
 
     public void DestroyerDeath()

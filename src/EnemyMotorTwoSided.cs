@@ -23,7 +23,7 @@ public class EnemyMotorTwoSided : MonoBehaviour
     public float distToDetectEnemy = 55f;
     private string attack_Right = "RightAttack";
     private string attack_Left = "LeftAttack";
-    Transform temp;
+    Transform rider;
     Animator horseAnim;
     float horseAnimMul;
     float attackMul;
@@ -227,17 +227,17 @@ public class EnemyMotorTwoSided : MonoBehaviour
                 oneSideHurdleSpawner.instance.SpawnObject();
             }
             GameManager.instance.addScore(false);
-            temp = transform.GetChild(0).transform;
+            rider = transform.GetChild(0).transform;
             // Detaches the rider so it can jump away while the horse carries on.
             transform.GetChild(0).transform.parent = null;
             lanceUnParrenting();
             // The rider is destroyed only when the jump completes, through onDeath.
-            temp.DOJump(temp.GetChild(0).position, 5f, 1, 1f).OnComplete(onDeath);
+            rider.DOJump(rider.GetChild(0).position, 5f, 1, 1f).OnComplete(onDeath);
             eAnimator.SetBool("IsDead", true);
 
             GameManager.instance.deadNpcCount++;
             // Reaching the level maximum speeds the player to 1.3 times this enemy's speed.
-            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnenmies)
+            if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnemies)
             {
                 player.GetComponent<playerMotor>().Speed = Speed * 1.3f;
             }
@@ -257,7 +257,7 @@ public class EnemyMotorTwoSided : MonoBehaviour
 
     private void onDeath()
     {
-        Destroy(temp.gameObject);
+        Destroy(rider.gameObject);
     }
 
     void lanceUnParrenting()
@@ -267,12 +267,12 @@ public class EnemyMotorTwoSided : MonoBehaviour
             lanceInsPoint_Right.transform.parent = null;
             // Jumps the lance to the rider's second child; the rider must have at least two
             // children.
-            lanceInsPoint_Right.transform.DOJump(temp.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
+            lanceInsPoint_Right.transform.DOJump(rider.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
         }
         else
         {
             lanceInsPoint_Left.transform.parent = null;
-            lanceInsPoint_Left.transform.DOJump(temp.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
+            lanceInsPoint_Left.transform.DOJump(rider.GetChild(1).position, 3f, 1, 1.5f).OnComplete(lanceDestroy);
         }
     }
 

@@ -118,11 +118,11 @@ public class GameManager : MonoBehaviour {
         playerMotor motor = Player.GetComponent<playerMotor> ();
         // Reattaches the model and the lance, which are detached on death, back to their rest
         // pose.
-        playerCharacter.transform.SetParent (motor.parrent);
-        playerCharacter.transform.localPosition = motor.InintialPos;
+        playerCharacter.transform.SetParent (motor.characterParent);
+        playerCharacter.transform.localPosition = motor.characterInitialPos;
         motor.lanceInsPoint_Right.GetComponent<Rigidbody> ().isKinematic = true;
         motor.lanceInsPoint_Right.GetComponent<Rigidbody> ().useGravity = false;
-        motor.lanceInsPoint_Right.transform.SetParent (motor.lanceParrent);
+        motor.lanceInsPoint_Right.transform.SetParent (motor.lanceParent);
         motor.lanceInsPoint_Right.transform.localPosition = motor.lanceIniPos;
         motor.lanceInsPoint_Right.transform.localRotation = motor.lanceIniRot;
         Player.transform.position = playerPosRew;
@@ -182,9 +182,9 @@ public class GameManager : MonoBehaviour {
         Player.GetComponent<playerMotor> ().horseAnimSpeed ();
         // When all enemies are dead and the finish already exists, it starts moving at the NPC
         // speed.
-        if (instance.deadNpcCount == lvlMnager.instance.MaxEnenmies && oneSideHurdleSpawner.instance.finishFlag)
+        if (instance.deadNpcCount == lvlMnager.instance.MaxEnemies && oneSideHurdleSpawner.instance.finishFlag)
         {
-            oneSideHurdleSpawner.instance.tempFinish.GetComponent<endPointMove> ().Speed = DataManager.instance.getNpcSpeed;
+            oneSideHurdleSpawner.instance.spawnedFinish.GetComponent<endPointMove> ().Speed = DataManager.instance.getNpcSpeed;
         }
     }
 
@@ -242,7 +242,7 @@ public class GameManager : MonoBehaviour {
             addDistance ();
         }
         // The attack graph only shows while enemies remain and there is no fever.
-        if (isGameStarted && deadNpcCount != lvlMnager.instance.MaxEnenmies && !isFever)
+        if (isGameStarted && deadNpcCount != lvlMnager.instance.MaxEnemies && !isFever)
         {
             // The graph is visible while the current enemy is between 40 and 90 camera units away.
             if (currentEnemy.camDistance < 90 && currentEnemy.camDistance > 40 && !isPlayerDead)

@@ -55,11 +55,11 @@ public class GameOver : MonoBehaviour {
 	void CheckProg(){
 		// Shows progress as a percent, capped at 98 so a failed run never reads 100. For example,
 		// 45 of 60 gives 75.
-		float a = GamePlayUi.instance.lvlSlider.value / GamePlayUi.instance.lvlSlider.maxValue * 100;
-		if (a > 98) {
-		a = 98;
+		float progress = GamePlayUi.instance.lvlSlider.value / GamePlayUi.instance.lvlSlider.maxValue * 100;
+		if (progress > 98) {
+		progress = 98;
 		}
-		progText.text = a.ToString("0") + " % COMPLETED";
+		progText.text = progress.ToString("0") + " % COMPLETED";
     }
 
 

@@ -69,7 +69,7 @@ public class GamePlayUi : MonoBehaviour {
             pigCoinsTxt.text = "+" + value.ToString ();
         }
         // Tweens the stored coin count over 1 second of unscaled time.
-        DOTween.To (() => DataManager.instance.Coins, st => DataManager.instance.Coins = st, DataManager.instance.Coins + value, 1).SetEase (Ease.Linear).OnUpdate (() =>
+        DOTween.To (() => DataManager.instance.Coins, coins => DataManager.instance.Coins = coins, DataManager.instance.Coins + value, 1).SetEase (Ease.Linear).OnUpdate (() =>
             {
                 coinsCollect.text = DataManager.instance.Coins.ToString ();
             }).OnComplete (() =>
@@ -91,7 +91,7 @@ public class GamePlayUi : MonoBehaviour {
     {
         // After the last enemy dies, perfect hits no longer count; the third perfect in a row
         // starts a fever and resets the count.
-        if (GameManager.instance.deadNpcCount != lvlMnager.instance.MaxEnenmies)
+        if (GameManager.instance.deadNpcCount != lvlMnager.instance.MaxEnemies)
         {
             perfectCount += 1;
             if (perfectCount == 3)

@@ -25,7 +25,7 @@ public class HurdleSpawnManager : MonoBehaviour
 	void Awake ()
 	{
 		instance = this;
-		count = 1;
+		side = 1;
 	}
 
     void GetHurdleDistance()
@@ -33,7 +33,7 @@ public class HurdleSpawnManager : MonoBehaviour
         HurdleDistance = DataManager.instance.getHurdleDistance;
     }
 
-	int count;
+	int side;
 
 	void Start ()
 	{
@@ -48,8 +48,8 @@ public class HurdleSpawnManager : MonoBehaviour
 		for (int i = 0; i < MaxHurdleToSpawn; i++) {
 			// The int overload returns 0 or 1. A result of 1 spawns a right-side enemy and 0 a
 			// left-side one.
-			count = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
-			if (count == 1) {
+			side = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
+			if (side == 1) {
 				// The first enemy goes at z 250, and each later one goes one spacing past the
 				// previous.
 				if (GameManager.instance.enemiesCount == 0) {
@@ -96,29 +96,29 @@ public class HurdleSpawnManager : MonoBehaviour
         GetHurdleDistance();
     }
 
-	GameObject tem;
-	int i;
+	GameObject enemyPrefab;
+	int sideIndex;
 
     internal void SpawnObject ()
 	{
-		// Spawns into the pending slot while enemiesCount is below MaxEnenmies. At exactly
-		// MaxEnenmies it places the finish point 1.5 spacings short of that slot; for example,
+		// Spawns into the pending slot while enemiesCount is below MaxEnemies. At exactly
+		// MaxEnemies it places the finish point 1.5 spacings short of that slot; for example,
 		// spacing 30 and slot z 400 give 355. After that, calls do nothing.
-		if (GameManager.instance.enemiesCount <= lvlMnager.instance.MaxEnenmies) {
-			count = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
-			if (count == 1) {
-				tem = rightEnemies;
-				i = 1;
+		if (GameManager.instance.enemiesCount <= lvlMnager.instance.MaxEnemies) {
+			side = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
+			if (side == 1) {
+				enemyPrefab = rightEnemies;
+				sideIndex = 1;
 				current.GetComponent<EnemyMotorTwoSided> ().isNextRight = true;
 				Debug.Log ("Am Right");
 			} else {
-				i = 0;
-				tem = leftEnemies;
+				sideIndex = 0;
+				enemyPrefab = leftEnemies;
 				current.GetComponent<EnemyMotorTwoSided> ().isNextRight = false;
 			}
 
-			if (GameManager.instance.enemiesCount < lvlMnager.instance.MaxEnenmies) {
-				current = Instantiate (tem);
+			if (GameManager.instance.enemiesCount < lvlMnager.instance.MaxEnemies) {
+				current = Instantiate (enemyPrefab);
                 spawnPoint = new Vector3(current.transform.position.x, spawnPoint.y, spawnPoint.z);
                 current.transform.position = spawnPoint;
             } else {
@@ -127,9 +127,9 @@ public class HurdleSpawnManager : MonoBehaviour
             }
 			GameManager.instance.enemiesCount++;
 			Debug.Log (GameManager.instance.enemiesCount);
-			// Moves the pending slot one spacing further. i only sets the slot's x, which the next
-			// spawn replaces with the prefab's x.
-			spawnPoint = new Vector3 (X_Positions [i].transform.position.x, -1.1f, spawnPoint.z + HurdleDistance);
+			// Moves the pending slot one spacing further. sideIndex only sets the slot's x, which
+			// the next spawn replaces with the prefab's x.
+			spawnPoint = new Vector3 (X_Positions [sideIndex].transform.position.x, -1.1f, spawnPoint.z + HurdleDistance);
 		}
 	}
 }

@@ -127,7 +127,7 @@ public class LevelComplete : MonoBehaviour {
         // Flags the next GamePlay load as coming from a completed level; GameOver.retry sets it
         // back to 0. The enemy count is carried over.
         DataManager.instance.getIsLevelCompLoad = 1;
-        DataManager.instance.getMaxEnenmies = lvlMnager.instance.MaxEnenmies;
+        DataManager.instance.getMaxEnemies = lvlMnager.instance.MaxEnemies;
         
         
     }

@@ -151,15 +151,15 @@ public class ZalrefenSdk : MonoBehaviour
     IEnumerator FecthJsonForNewAdsequence ()
     {
         if (!string.IsNullOrEmpty (JsonAddress)) {
-            WWW Geturl = new WWW (JsonAddress);
+            WWW request = new WWW (JsonAddress);
 
             // Polls once per frame until the download ends, so startup is not blocked. Ads are not
             // set up until this finishes.
-            while (!Geturl.isDone)
+            while (!request.isDone)
                 yield return null;
-            if (string.IsNullOrEmpty (Geturl.error)) {
+            if (string.IsNullOrEmpty (request.error)) {
                 try {
-                    Gameslist = JsonUtility.FromJson<AllGamesData> (Geturl.text);
+                    Gameslist = JsonUtility.FromJson<AllGamesData> (request.text);
 
                     string BundleName = Application.identifier;
 
@@ -178,7 +178,7 @@ public class ZalrefenSdk : MonoBehaviour
                 }
                 initialize ();
             } else {
-                Debug.Log ("Error in Fetching Json :  " + Geturl.error);
+                Debug.Log ("Error in Fetching Json :  " + request.error);
                 initialize ();
             }
 
@@ -477,7 +477,7 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool showAdNetwork (AdNetwork currNetwork)
     {
-        bool admobIsLoaded = true;
+        bool shown = true;
 
         switch (currNetwork) {
         case AdNetwork.EMPTY:
@@ -488,56 +488,56 @@ public class ZalrefenSdk : MonoBehaviour
         case AdNetwork.ADMOBINTERSTITIAL:
             {
                 Debug.Log ("Looking for Admob Interstitial");
-                admobIsLoaded = ShowAdmobInterstitial ();
+                shown = ShowAdmobInterstitial ();
 
                 break;
             }
         case AdNetwork.ADMOBHOUSEINTERSTITIAL:
             {
                 Debug.Log ("Looking for Admob House");
-                admobIsLoaded = ShowAdmobHouseInterstitial ();
+                shown = ShowAdmobHouseInterstitial ();
 
                 break;
             }
         case AdNetwork.ADMOBREWARDEDVIDEO:
             {
                 Debug.Log ("Looking for Admob Rewarded");
-                admobIsLoaded = ShowAdmobRewardedVideo ();
+                shown = ShowAdmobRewardedVideo ();
 
                 break;
             }
         case AdNetwork.SABLOINTERSTITIAL:
             {
                 Debug.Log ("Looking for Zalrefen Interstitial");
-                admobIsLoaded = showZalrefenInterstitial ();
+                shown = showZalrefenInterstitial ();
                 break;
             }
         case AdNetwork.UnityVideo:
             {
                 Debug.Log ("Looking for Looking for Unity Video");
-                admobIsLoaded = ShowUnityAd ();
+                shown = ShowUnityAd ();
                 break;
             }
         case AdNetwork.UnityRewardedVideo:
             {
                 Debug.Log ("Looking for Looking for Unity Rewarded");
-                admobIsLoaded = ShowUnityRewardedAd ();
+                shown = ShowUnityRewardedAd ();
 
                 break;
             }
         case AdNetwork.MobvistaINTERSTITIAL: {
                 Debug.Log ("Looking for MObvista inter");
-                admobIsLoaded = ShowMobVistaInterstitial ();
+                shown = ShowMobVistaInterstitial ();
             }
             break;
         case AdNetwork.MobvistaRewarded: {
                 Debug.Log ("Looking for MObvista reward");
-                admobIsLoaded = ShowMobVistaRewarded ();
+                shown = ShowMobVistaRewarded ();
             }
             break;
         }
 
-        return admobIsLoaded;
+        return shown;
     }
 
     #region Initialisations
@@ -628,10 +628,10 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     private bool ShowAdmobInterstitial ()
     {
-        bool interstitialAdmobIsLoaded = true;
-        interstitialAdmobIsLoaded = adMob.ShowInterstitial ();
+        bool shown = true;
+        shown = adMob.ShowInterstitial ();
         Invoke ("DelayedAdmobInterstitialReload", 5f);
-        return interstitialAdmobIsLoaded;
+        return shown;
     }
 
     void DelayedAdmobInterstitialReload ()
@@ -641,10 +641,10 @@ public class ZalrefenSdk : MonoBehaviour
 
     private bool ShowAdmobHouseInterstitial ()
     {
-        bool admobIsLoaded = true;
-        admobIsLoaded = adMob.ShowHouseInterstitial ();
+        bool shown = true;
+        shown = adMob.ShowHouseInterstitial ();
         Invoke ("DelayedAdmobHouseInterstitialReload", 5f);
-        return admobIsLoaded;
+        return shown;
     }
 
     void DelayedAdmobHouseInterstitialReload ()
@@ -657,14 +657,14 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool ShowAdmobRewardedVideo ()
     {
-        bool admobIsLoaded = true;
+        bool shown = true;
         if (adMob.rewardBasedVideo.IsLoaded ()) {
             adMob.rewardBasedVideo.Show ();
         } else {
-            admobIsLoaded = false;
+            shown = false;
         }
         adMob.RequestRewardBasedVideo (admobRewardedID);
-        return admobIsLoaded;
+        return shown;
     }
 
     public void HideBanner ()
@@ -693,7 +693,7 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool ShowMobVistaInterstitial ()
     {
-        bool admobIsLoaded = true;
+        bool shown = true;
         if (mobvista.MobvistaInterstitialLoaded) {
             mobvista.showInterstitial (MobVistaInterstitialID);
             Invoke ("DelayedMobvistaInterStitailRequest", 5f);
@@ -702,12 +702,12 @@ public class ZalrefenSdk : MonoBehaviour
         }
 
 
-        return admobIsLoaded;
+        return shown;
     }
 
     public bool ShowMobVistaRewarded ()
     {
-        bool admobIsLoaded = true;
+        bool shown = true;
         if (mobvista.isMobvistaRewardedLoaded) {
             mobvista.ShowMobVistaRewarded (MobVistaRewardedID);
             Invoke ("DelayMobvistaRewardedRequest", 5f);
@@ -716,7 +716,7 @@ public class ZalrefenSdk : MonoBehaviour
         }
 
 
-        return admobIsLoaded;
+        return shown;
     }
 
     public void RequestMobVistaInterstitial ()
@@ -731,14 +731,14 @@ public class ZalrefenSdk : MonoBehaviour
 
     public bool ShowUnityAd ()
     {
-        bool admobIsLoaded = true;
+        bool shown = true;
         if (Advertisement.IsReady ("video")) {
             Advertisement.Show ("video");
         } else {
-            admobIsLoaded = false;
+            shown = false;
         }
         Debug.Log ("Unity ID: " + unityAdsID);
-        return admobIsLoaded;
+        return shown;
     }
 
     /// <summary>
@@ -747,13 +747,13 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool isUnityRewardedAvailable ()
     {
-        bool admobIsLoaded = true;
+        bool available = true;
         if (Advertisement.IsReady ("rewardedVideo")) {
-            admobIsLoaded = true;
+            available = true;
         } else {
-            admobIsLoaded = false;
+            available = false;
         }
-        return admobIsLoaded;
+        return available;
     }
 
     /// <summary>
@@ -762,16 +762,16 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool ShowUnityRewardedAd ()
     {
-        bool unityIsLoaded = true;
+        bool shown = true;
 
         if (Advertisement.IsReady ("rewardedVideo")) {
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show ("rewardedVideo", options);
         } else {
-            unityIsLoaded = false;
+            shown = false;
         }
         Debug.Log ("Unity ID: " + unityAdsID);
-        return unityIsLoaded;
+        return shown;
     }
     private void HandleShowResult (ShowResult result)
     {
@@ -948,17 +948,17 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public void showRewPriority ()
     {
-        bool admobIsLoaded = false;
+        bool shown = false;
         if (adMob.isAdmobRewardedLoadedEvent) {
             Debug.Log ("showing isAdmobRew available");
-            admobIsLoaded = ShowAdmobRewardedVideo ();
+            shown = ShowAdmobRewardedVideo ();
         } else if (Advertisement.IsReady ("rewardedVideo")) {
             Debug.Log ("showing isUnityRew available");
-            admobIsLoaded = ShowUnityRewardedAd ();
+            shown = ShowUnityRewardedAd ();
         } else if (mobvista.isMobvistaRewardedLoaded) {
             {
                 Debug.Log ("showing isMobVistaRew available");
-                admobIsLoaded = ShowMobVistaRewarded ();
+                shown = ShowMobVistaRewarded ();
             }
         }
     }

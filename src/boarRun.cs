@@ -13,7 +13,7 @@ public class boarRun : MonoBehaviour {
     internal Animator eAnimator;
     Vector3 positionVector;
     GameObject player, mainCam;
-    Transform temp;
+    Transform rider;
     Animator horseAnim;
     float horseAnimMul;
     internal float camDistance;
@@ -100,9 +100,9 @@ public class boarRun : MonoBehaviour {
     }
 	private void onDeath()
 	{        
-        // temp must be set before this runs. The rider is removed after 2 s and temp's object
+        // rider must be set before this runs. This object is removed after 2 s and the rider
         // after 2.5 s.
-        Destroy (temp.gameObject,2.5f);
+        Destroy (rider.gameObject,2.5f);
         Destroy (gameObject,2f);
 	}
 

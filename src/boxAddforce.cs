@@ -15,11 +15,11 @@ public class boxAddforce : MonoBehaviour {
     void explosion()
     {
 
-        Vector3 a = transform.position;
+        Vector3 center = transform.position;
 
-        Collider[] b = Physics.OverlapSphere(a, radius);
+        Collider[] hits = Physics.OverlapSphere(center, radius);
 
-        foreach (Collider hit in b)
+        foreach (Collider hit in hits)
                 {
 
                     //Apply force to all Rigidbodies that are withing radius of blast
@@ -32,7 +32,7 @@ public class boxAddforce : MonoBehaviour {
                 {
                         // The upwards modifier of 3 lowers the apparent blast centre, so bodies
                         // are thrown up as well as out.
-                        rb.AddExplosionForce(power, a, radius,3f);
+                        rb.AddExplosionForce(power, center, radius,3f);
                 }                        
                 }
     }

@@ -9,7 +9,7 @@ using UnityEngine;
 public class enemyWeaponAttack : MonoBehaviour
 {
     public EnemyMotor eMotor;
-    bool flag;
+    bool hitBlocked;
 
     playerMotor pMotor;
     // Start is called before the first frame update
@@ -19,7 +19,7 @@ public class enemyWeaponAttack : MonoBehaviour
     }
     private void OnCollisionEnter(Collision other)
     {
-        if (!flag && other.gameObject.CompareTag("PlayerBody") && !eMotor.isEnemyDead)
+        if (!hitBlocked && other.gameObject.CompareTag("PlayerBody") && !eMotor.isEnemyDead)
         {
             if(!GameManager.instance.isFever)
             {
@@ -28,17 +28,17 @@ public class enemyWeaponAttack : MonoBehaviour
            Instantiate(GameManager.instance.hitParticle, _contact.point, Quaternion.identity);
             pMotor.Death();
             // Blocks further hits for two seconds, then the coroutine clears it.
-            flag = true;
-            StartCoroutine(flagFalse(2));
+            hitBlocked = true;
+            StartCoroutine(unblockHits(2));
             }
 
 
         }
     }
 
-    IEnumerator flagFalse(float time)
+    IEnumerator unblockHits(float time)
     {
         yield return new WaitForSeconds(time);
-        flag = false;
+        hitBlocked = false;
     }
 }

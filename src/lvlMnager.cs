@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class lvlMnager : MonoBehaviour {
     public static lvlMnager instance;
-    internal int MaxEnenmies;
+    internal int MaxEnemies;
 
     internal float sliderTransition;
     private float maxSliderTransition;
@@ -24,19 +24,19 @@ public class lvlMnager : MonoBehaviour {
     private void sliderMeter () {
         // Slider length in distance units; for example, with HurdleDistance 200 and 3 enemies, 600
         // + 70 gives 670. This replaces the max set by setLvlSliderMaxVal.
-        float val = (oneSideHurdleSpawner.instance.HurdleDistance * MaxEnenmies + (oneSideHurdleSpawner.instance.HurdleDistance - 130));
+        float val = (oneSideHurdleSpawner.instance.HurdleDistance * MaxEnemies + (oneSideHurdleSpawner.instance.HurdleDistance - 130));
         GamePlayUi.instance.lvlSlider.maxValue = val;
     }
     private void assignMaxEnemies () {
         if (DataManager.instance.getLevelNo == 1)
         {
-            MaxEnenmies = DataManager.instance.getMaxEnenmies;
+            MaxEnemies = DataManager.instance.getMaxEnemies;
         }
         else
         {
             // After level 1, 7% is added, rounded up; for example, base 3 gives 3 + ceil(0.21),
             // which is 4.
-            MaxEnenmies = (DataManager.instance.getMaxEnenmies + Mathf.CeilToInt ((DataManager.instance.getMaxEnenmies * 7) / 100f));
+            MaxEnemies = (DataManager.instance.getMaxEnemies + Mathf.CeilToInt ((DataManager.instance.getMaxEnemies * 7) / 100f));
         }
     }
 
@@ -49,7 +49,7 @@ public class lvlMnager : MonoBehaviour {
         GamePlayUi.instance.lvlSlider.value++;
     }
     private void setLvlSliderMaxVal () {
-        GamePlayUi.instance.lvlSlider.maxValue = MaxEnenmies;
+        GamePlayUi.instance.lvlSlider.maxValue = MaxEnemies;
     }
 
 }

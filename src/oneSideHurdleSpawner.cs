@@ -14,7 +14,7 @@ public class oneSideHurdleSpawner : MonoBehaviour {
     public float yPos;
     private GameObject mainCam;
     internal bool finishFlag;
-    internal GameObject tempFinish;
+    internal GameObject spawnedFinish;
     internal bool pigFlag;
     private int pigCounter;
     internal GameObject pigObj;
@@ -52,15 +52,15 @@ public class oneSideHurdleSpawner : MonoBehaviour {
     }
 
     public void spawnObjectsAtStart () {
-        // Sized for MaxEnenmies enemies plus one finish slot (at index MaxEnenmies) and one pig
-        // slot (at index MaxEnenmies + 1).
-        enemies = new GameObject[lvlMnager.instance.MaxEnenmies + 2];
-        // The integer Random.Range excludes the max; with MaxEnenmies at 4 or below this always
+        // Sized for MaxEnemies enemies plus one finish slot (at index MaxEnemies) and one pig
+        // slot (at index MaxEnemies + 1).
+        enemies = new GameObject[lvlMnager.instance.MaxEnemies + 2];
+        // The integer Random.Range excludes the max; with MaxEnemies at 4 or below this always
         // gives 4.
-        pigCounter = Mathf.FloorToInt (Random.Range (4, lvlMnager.instance.MaxEnenmies));
-        if (lvlMnager.instance.MaxEnenmies < MaxHurdleToSpawn)
+        pigCounter = Mathf.FloorToInt (Random.Range (4, lvlMnager.instance.MaxEnemies));
+        if (lvlMnager.instance.MaxEnemies < MaxHurdleToSpawn)
         {
-            MaxHurdleToSpawn = lvlMnager.instance.MaxEnenmies;
+            MaxHurdleToSpawn = lvlMnager.instance.MaxEnemies;
         }
         for (int i = 0; i < MaxHurdleToSpawn; i++)
         {
@@ -137,13 +137,13 @@ public class oneSideHurdleSpawner : MonoBehaviour {
         {
             pigObj = Instantiate (pigEnemy);
             pigObj.transform.position = spawnPoint;
-            enemies[lvlMnager.instance.MaxEnenmies + 1] = pigObj;
+            enemies[lvlMnager.instance.MaxEnemies + 1] = pigObj;
             pigCounter = 0;
             pigFlag = true;
         }
         if (!pigFlag)
         {
-            if (GameManager.instance.enemiesCount < lvlMnager.instance.MaxEnenmies)
+            if (GameManager.instance.enemiesCount < lvlMnager.instance.MaxEnemies)
             {
                 prev = current;
                 current = Instantiate (rightEnemies);
@@ -153,22 +153,22 @@ public class oneSideHurdleSpawner : MonoBehaviour {
                 prev.GetComponent<EnemyMotor> ().eMotor = current.GetComponent<EnemyMotor> ();
 
             }
-            else if (GameManager.instance.enemiesCount == lvlMnager.instance.MaxEnenmies && finishFlag == false)
+            else if (GameManager.instance.enemiesCount == lvlMnager.instance.MaxEnemies && finishFlag == false)
             {
                 GameObject instanceFinish = Instantiate (finishPoint) as GameObject;
                 enemies[GameManager.instance.enemiesCount] = instanceFinish;
                 // The finish is placed 80 units short of the next spawn point.
                 instanceFinish.transform.position = new Vector3 (instanceFinish.transform.position.x, instanceFinish.transform.position.y, spawnPoint.z - 80);
                 finishFlag = true;
-                tempFinish = instanceFinish;
+                spawnedFinish = instanceFinish;
             }
         }
 
-        if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnenmies)
+        if (GameManager.instance.deadNpcCount == lvlMnager.instance.MaxEnemies)
         {
-            // Stops the finish once all enemies are dead; this relies on tempFinish already
+            // Stops the finish once all enemies are dead; this relies on spawnedFinish already
             // existing.
-            tempFinish.GetComponent<endPointMove> ().Speed = 0;
+            spawnedFinish.GetComponent<endPointMove> ().Speed = 0;
         }
     }
 }

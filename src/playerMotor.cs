@@ -17,16 +17,16 @@ public class playerMotor : MonoBehaviour
     internal float initialSpeed;
     internal Animator pAnimator;
     Vector3 positionVector;
-    Transform temp;
+    Transform rider;
     GameObject mainCam;
     Animator horseAnim;
     float horseAnimMul;
     float attackMul;
     float addRate;
-     internal Transform parrent ;
-   internal Vector3 InintialPos ;
+     internal Transform characterParent ;
+   internal Vector3 characterInitialPos ;
  
-  internal  Transform lanceParrent;
+  internal  Transform lanceParent;
   internal  Vector3 lanceIniPos ;
    internal Quaternion lanceIniRot ;
     // Start is called before the first frame update
@@ -41,10 +41,10 @@ public class playerMotor : MonoBehaviour
    /// </summary>
    public void inic()
     {
-         parrent = playerCharacter.transform.parent;
-         InintialPos = playerCharacter.transform.localPosition;
+         characterParent = playerCharacter.transform.parent;
+         characterInitialPos = playerCharacter.transform.localPosition;
 
-         lanceParrent = lanceInsPoint_Right.transform.parent;
+         lanceParent = lanceInsPoint_Right.transform.parent;
          lanceIniPos = lanceInsPoint_Right.transform.localPosition;
          lanceIniRot = lanceInsPoint_Right.transform.localRotation;
 
@@ -271,11 +271,11 @@ public class playerMotor : MonoBehaviour
             
             GameManager.instance.getNpcsPositions();
            
-           // temp must be set before lanceUnParrenting, which aims at temp's child 1. The detached
+           // rider must be set before lanceUnParrenting, which aims at rider's child 1. The detached
            // rider no longer follows the horse and jumps to its child 0 position.
-           temp = GameManager.instance.playerCharacter.transform;
-           temp.parent = null;
-           temp.DOJump( temp.GetChild(0).position , 1, 1, 1.5f);
+           rider = GameManager.instance.playerCharacter.transform;
+           rider.parent = null;
+           rider.DOJump( rider.GetChild(0).position , 1, 1, 1.5f);
            lanceUnParrenting();
             pAnimator.SetBool("IsDead", true);
             GameManager.instance.isPlayerDead = true;
@@ -294,7 +294,7 @@ public class playerMotor : MonoBehaviour
         if (lanceInsPoint_Right.activeSelf)
         {
             lanceInsPoint_Right.transform.parent = null;
-            lanceInsPoint_Right.transform.DOJump(temp.GetChild(1).position, 3, 1, 0.5f)
+            lanceInsPoint_Right.transform.DOJump(rider.GetChild(1).position, 3, 1, 0.5f)
            .OnComplete(lanceDestroy);
         }
         

@@ -23,7 +23,7 @@ public class playerMotorTwoSided : MonoBehaviour
 
     bool rightFlag = false;
 
-    Transform temp;
+    Transform rider;
 
     float transition;
 
@@ -211,9 +211,9 @@ public class playerMotorTwoSided : MonoBehaviour
     {
         if (!GameManager.instance.isPlayerDead)
         {
-            temp = GameManager.instance.playerCharacter.transform;
-            temp.parent = null;
-            temp.DOJump(temp.GetChild(0).position, 1, 1, 2f);
+            rider = GameManager.instance.playerCharacter.transform;
+            rider.parent = null;
+            rider.DOJump(rider.GetChild(0).position, 1, 1, 2f);
             pAnimator.SetBool("IsDead", true);
             GameManager.instance.isPlayerDead = true;
             // Speed drops to 5 rather than 0, so the horse keeps drifting forward after death.
@@ -224,7 +224,7 @@ public class playerMotorTwoSided : MonoBehaviour
             mainCam.GetComponent<CameraController>().enabled = false;
             mainCam.GetComponent<Follow_Camera>().enabled = true;
 
-            // Runs after temp is set; the rider's children 1 and 2 are the landing points for the
+            // Runs after rider is set; the rider's children 1 and 2 are the landing points for the
             // right and left lance.
             lanceUnParrenting();
         }
@@ -238,13 +238,13 @@ public class playerMotorTwoSided : MonoBehaviour
         if (lanceInsPoint_Right.activeSelf)
         {
             lanceInsPoint_Right.transform.parent = null;
-            lanceInsPoint_Right.transform.DOJump(temp.GetChild(1).position, 3, 1, 1f);
+            lanceInsPoint_Right.transform.DOJump(rider.GetChild(1).position, 3, 1, 1f);
 
         }
         else
         {
             lanceInsPoint_Left.transform.parent = null;
-            lanceInsPoint_Left.transform.DOJump(temp.GetChild(2).position, 3, 1, 1f);
+            lanceInsPoint_Left.transform.DOJump(rider.GetChild(2).position, 3, 1, 1f);
         }
 
     }

@@ -8,10 +8,10 @@ public class playerWeaponAttack : MonoBehaviour
     /// <summary>
     /// Blocks further enemy hits for 0.2 s, since several ragdoll parts can collide in one swing.
     /// </summary>
-    bool flag = false;
+    bool hitBlocked = false;
     int mask;
 
-    GameObject temp;
+    GameObject lastHitBody;
     private void Start()
     {
         mask = LayerMask.GetMask("ColliderLayer", "ColliderInactiveLayer");
@@ -21,14 +21,14 @@ public class playerWeaponAttack : MonoBehaviour
     {
         if (other.gameObject.CompareTag("NPC_BODY"))
         {
-            if (!GameManager.instance.isPlayerDead && !flag )
+            if (!GameManager.instance.isPlayerDead && !hitBlocked )
             {
                 // Cleared here; perfectText sets it again only for an OUTSTANDING hit.
                 GameManager.instance.isPerfect = false;
                 ContactPoint contactPoint = other.contacts[0];
                 GameObject Ins = Instantiate(GameManager.instance.hitParticle, contactPoint.point, Quaternion.identity);
 
-                temp = other.gameObject;
+                lastHitBody = other.gameObject;
     
                 // Detaching the body and disabling its animator lets physics move the ragdoll.
                 other.gameObject.GetComponent<ragdolHit>().eMotor.humanCharacter.transform.parent = null;
@@ -53,8 +53,8 @@ public class playerWeaponAttack : MonoBehaviour
                
                 // Runs after the ragdoll is freed and the praise text is shown.
                 other.gameObject.GetComponent<ragdolHit>().eMotor.Death();
-                flag = true;
-                StartCoroutine(flagFalse(0.2f));
+                hitBlocked = true;
+                StartCoroutine(unblockHits(0.2f));
             }    
         }
         
@@ -78,11 +78,11 @@ public class playerWeaponAttack : MonoBehaviour
         // No praise text during fever.
         if (!GameManager.instance.isFever)
         {
-            var getFillVal = GameManager.instance.graphFillImg.fillAmount;
+            var fill = GameManager.instance.graphFillImg.fillAmount;
 
             // Fill above 0.75 is OUTSTANDING, 0.55 to 0.75 a random word, 0.3 to 0.55 GOOD.
             // Exactly 0.55 or 0.75 matches no branch and shows nothing.
-            if (getFillVal > 0.75f)
+            if (fill > 0.75f)
             {
                 GameManager.instance.isPerfect = true;
                 GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
@@ -90,27 +90,27 @@ public class playerWeaponAttack : MonoBehaviour
                 GamePlayUi.instance.perfectTxt.text = "OUTSTANDING";
             }
 
-            else if (getFillVal > 0.55f && getFillVal < 0.75f)
+            else if (fill > 0.55f && fill < 0.75f)
             {
                 GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
                 GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
-                // The integer Range excludes 4, so selText is 0 to 3.
-                var selText = Mathf.FloorToInt(UnityEngine.Random.Range(0, 4));
+                // The integer Range excludes 4, so praiseIndex is 0 to 3.
+                var praiseIndex = Mathf.FloorToInt(UnityEngine.Random.Range(0, 4));
 
-                string str = "BRAVO";
-                if (selText == 0)
-                    str = "EXCELLENT";
-                else if (selText == 1)
-                    str = "BRAVO";
-                else if (selText == 2)
-                    str = "FANTASTIC";
-                else if (selText == 3)
-                    str = "FABULOUS";
+                string praise = "BRAVO";
+                if (praiseIndex == 0)
+                    praise = "EXCELLENT";
+                else if (praiseIndex == 1)
+                    praise = "BRAVO";
+                else if (praiseIndex == 2)
+                    praise = "FANTASTIC";
+                else if (praiseIndex == 3)
+                    praise = "FABULOUS";
                
-                GamePlayUi.instance.perfectTxt.text = str;
+                GamePlayUi.instance.perfectTxt.text = praise;
             }
 
-            else if(getFillVal > 0.3f && getFillVal < 0.55f)
+            else if(fill > 0.3f && fill < 0.55f)
             {
                 GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
                 GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
@@ -124,9 +124,9 @@ public class playerWeaponAttack : MonoBehaviour
         
     }
 
-    IEnumerator flagFalse(float time)
+    IEnumerator unblockHits(float time)
     {
         yield return new WaitForSeconds(time);
-        flag = false;
+        hitBlocked = false;
     }
 }

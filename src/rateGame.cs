@@ -7,7 +7,7 @@ public class rateGame : MonoBehaviour
     public GameObject orangeObj;
     public GameObject greyObj;
 
-    int ID;
+    int rating;
     Color orangeColor;
     Color greyColor;
     
@@ -19,7 +19,7 @@ public class rateGame : MonoBehaviour
         greyColor = greyObj.GetComponent<Image>().color;
         // Each opening defaults to one star, so submitting without a tap takes the low-rating
         // path.
-        ID = 1;
+        rating = 1;
     }
     // Update is called once per frame
     void Update()
@@ -34,14 +34,14 @@ public class rateGame : MonoBehaviour
         for (int j = id + 1; j < stars.Length; j++)
             stars[j].GetComponent<Image>().color = greyColor;
 
-        ID = id;
+        rating = id;
     }
 
 
     public void SubmitPressed()
     {
         // Three or more stars opens the rate-us URL; fewer opens mail, and only when online.
-        if (ID > 2)
+        if (rating > 2)
         {
             Application.OpenURL(ZalrefenSdk.Instance.RateUsURL());
         }
