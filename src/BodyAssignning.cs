@@ -26,32 +26,32 @@ public class bodyAssignning : MonoBehaviour
             {
              // Integer Random.Range excludes the max, so the index stays in range; an empty array
              // throws here.
-             int _rand = Mathf.FloorToInt(Random.Range(0, Env_1bodys.Length));
+             int _rand = Random.Range(0, Env_1bodys.Length);
              Env_1bodys[_rand].SetActive(true);
             }
             else if (_lvl % 6 == 2)
             {
-            int _rand = Mathf.FloorToInt(Random.Range(0, Env_2bodys.Length));
+            int _rand = Random.Range(0, Env_2bodys.Length);
             Env_2bodys[_rand].SetActive(true);
             }
             else if (_lvl % 6 == 3)
             {
-                int _rand = Mathf.FloorToInt(Random.Range(0, Env_3bodys.Length));
+                int _rand = Random.Range(0, Env_3bodys.Length);
             Env_3bodys[_rand].SetActive(true);
             }
             else if (_lvl % 6 == 4)
             {
-                int _rand = Mathf.FloorToInt(Random.Range(0, Env_4bodys.Length));
+                int _rand = Random.Range(0, Env_4bodys.Length);
             Env_4bodys[_rand].SetActive(true);
             }
             else if (_lvl % 6 == 5)
             {
-                int _rand = Mathf.FloorToInt(Random.Range(0, Env_5bodys.Length));
+                int _rand = Random.Range(0, Env_5bodys.Length);
             Env_5bodys[_rand].SetActive(true);
             }
             else if (_lvl % 6 == 0)
             {
-                int _rand = Mathf.FloorToInt(Random.Range(0, Env_6bodys.Length));
+                int _rand = Random.Range(0, Env_6bodys.Length);
             Env_6bodys[_rand].SetActive(true);
             }
             // Collected after activation so the chosen body's Rigidbodies are included.

@@ -30,8 +30,8 @@ public class CoinsAnimation : MonoBehaviour
     private void OnEnable()
     {
         // Zero-length tween sets scale to 0 at once, so the bounce always grows from nothing.
-        transform.DOScale(new Vector3(0, 0, 0), 0);
-        transform.DOScale(new Vector3(1, 1, 1), time).SetEase(Ease.OutBounce);
+        transform.DOScale(Vector3.zero, 0);
+        transform.DOScale(Vector3.one, time).SetEase(Ease.OutBounce);
         check = false;
         // Reset by every coin that is enabled, not once per burst.
         delay = 0.1f;

@@ -127,7 +127,7 @@ public class CrossPromo : MonoBehaviour {
 					Debug.Log (e, this);
 				}
 
-				if (link.Contains(Application.identifier.ToString())) {
+				if (link.Contains(Application.identifier)) {
 					Debug.Log ("name matched intersitial");
 					//redo search
 					requestZalrefenAds();

@@ -227,9 +227,9 @@ public class EnemyMotorTwoSided : MonoBehaviour
                 oneSideHurdleSpawner.instance.SpawnObject();
             }
             GameManager.instance.addScore(false);
-            rider = transform.GetChild(0).transform;
+            rider = transform.GetChild(0);
             // Detaches the rider so it can jump away while the horse carries on.
-            transform.GetChild(0).transform.parent = null;
+            transform.GetChild(0).parent = null;
             lanceUnParrenting();
             // The rider is destroyed only when the jump completes, through onDeath.
             rider.DOJump(rider.GetChild(0).position, 5f, 1, 1f).OnComplete(onDeath);

@@ -160,8 +160,7 @@ public class GameManager : MonoBehaviour {
     public int getDays ()
     {
         // Whole days only; for example, 200000 seconds gives floor(2.31), which is 2.
-        int days = Mathf.FloorToInt (timeInSeconds / 86400f);
-        return days;
+        return Mathf.FloorToInt (timeInSeconds / 86400f);
     }
 
     /// <summary>

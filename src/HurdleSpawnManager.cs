@@ -48,7 +48,7 @@ public class HurdleSpawnManager : MonoBehaviour
 		for (int i = 0; i < MaxHurdleToSpawn; i++) {
 			// The int overload returns 0 or 1. A result of 1 spawns a right-side enemy and 0 a
 			// left-side one.
-			side = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
+			side = UnityEngine.Random.Range (0, 2);
 			if (side == 1) {
 				// The first enemy goes at z 250, and each later one goes one spacing past the
 				// previous.
@@ -105,7 +105,7 @@ public class HurdleSpawnManager : MonoBehaviour
 		// MaxEnemies it places the finish point 1.5 spacings short of that slot; for example,
 		// spacing 30 and slot z 400 give 355. After that, calls do nothing.
 		if (GameManager.instance.enemiesCount <= lvlMnager.instance.MaxEnemies) {
-			side = Mathf.FloorToInt (UnityEngine.Random.Range (0, 2));
+			side = UnityEngine.Random.Range (0, 2);
 			if (side == 1) {
 				enemyPrefab = rightEnemies;
 				sideIndex = 1;

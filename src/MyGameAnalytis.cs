@@ -22,20 +22,17 @@ public class MyGameAnalytis : MonoBehaviour
 
     public void EndLevel()
     {
-        int _bestCoin = DataManager.instance.getHighScore;
-        int _level = DataManager.instance.getLevelNo;
         // Both events use the Complete status; the level number and best score are part of the
         // event name.
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level Completed " + _level);
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Best Score " + _bestCoin);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level Completed " + DataManager.instance.getLevelNo);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Best Score " + DataManager.instance.getHighScore);
     }
 
 
     public void failLevel()
     {
-        int _level = DataManager.instance.getLevelNo;
         // Failure is reported with the Complete status, told apart only by the "Level Failed"
         // name.
-        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level Failed " + _level);
+        GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "Level Failed " + DataManager.instance.getLevelNo);
     }
 }

@@ -18,10 +18,10 @@ public class OfflineTimeManager : MonoBehaviour {
         // launch.
         lastSavedTime = ulong.Parse (PlayerPrefs.GetString ("appCloseTime"));
 
-        ulong now = (ulong) DateTime.Now.Ticks;
+        long now = DateTime.Now.Ticks;
 
         // Negative if the clock now reads earlier than the saved time.
-        var diff = (long) now - (long) lastSavedTime;
+        var diff = now - (long) lastSavedTime;
 
         // Integer division drops partial seconds before the result is stored as a float.
         timeInSeconds = diff / TimeSpan.TicksPerSecond;

@@ -92,7 +92,7 @@ public class PromoIcon2 : MonoBehaviour {
 				catch(System.Exception e){
 					Debug.Log (e, this);
 				}
-				if (link.Contains(Application.identifier.ToString())) {
+				if (link.Contains(Application.identifier)) {
 					Debug.Log ("zalrefen icon name matched");
 					//redo search
 					StartCoroutine(Start());

@@ -66,8 +66,7 @@ public class Sample : MonoBehaviour {
 		Debug.Log ("rewarded video");
 		
 		try{
-			GameObject a = FindObjectOfType<ZalrefenEvents>().gameObject;
-			a.SetActive(false);
+			FindObjectOfType<ZalrefenEvents>().gameObject.SetActive(false);
 		
 		}
 		catch (System.Exception e){

@@ -67,7 +67,6 @@ public class TimeManager : MonoBehaviour
             DateTime fakeTime = now.AddHours(debugTime.TotalHours);
             TimeSpan rewardTimePassed = fakeTime - lastRewardTime;
             Debug.Log(" Last claim was " + (long)rewardTimePassed.TotalHours + " hours ago.");
-            int days = (int)(Math.Abs(rewardTimePassed.TotalHours) / 24);
         }
     }
 

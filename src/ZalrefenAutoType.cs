@@ -17,7 +17,7 @@ public class ZalrefenAutoType : MonoBehaviour {
 	}
 
 	IEnumerator TypeText(Text txt){
-		foreach (char letter in message.ToCharArray ()) {
+		foreach (char letter in message) {
 			txt.text += letter;
 
 			yield return 0;

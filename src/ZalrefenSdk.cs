@@ -579,9 +579,8 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     private bool showZalrefenInterstitial ()
     {
-        bool result = true;
         crossPromo.showZalrefenAds ();
-        return result;
+        return true;
     }
 
     void initializeAdmobInterstitial ()
@@ -628,8 +627,7 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     private bool ShowAdmobInterstitial ()
     {
-        bool shown = true;
-        shown = adMob.ShowInterstitial ();
+        bool shown = adMob.ShowInterstitial ();
         Invoke ("DelayedAdmobInterstitialReload", 5f);
         return shown;
     }
@@ -641,8 +639,7 @@ public class ZalrefenSdk : MonoBehaviour
 
     private bool ShowAdmobHouseInterstitial ()
     {
-        bool shown = true;
-        shown = adMob.ShowHouseInterstitial ();
+        bool shown = adMob.ShowHouseInterstitial ();
         Invoke ("DelayedAdmobHouseInterstitialReload", 5f);
         return shown;
     }
@@ -693,7 +690,6 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool ShowMobVistaInterstitial ()
     {
-        bool shown = true;
         if (mobvista.MobvistaInterstitialLoaded) {
             mobvista.showInterstitial (MobVistaInterstitialID);
             Invoke ("DelayedMobvistaInterStitailRequest", 5f);
@@ -702,12 +698,11 @@ public class ZalrefenSdk : MonoBehaviour
         }
 
 
-        return shown;
+        return true;
     }
 
     public bool ShowMobVistaRewarded ()
     {
-        bool shown = true;
         if (mobvista.isMobvistaRewardedLoaded) {
             mobvista.ShowMobVistaRewarded (MobVistaRewardedID);
             Invoke ("DelayMobvistaRewardedRequest", 5f);
@@ -716,7 +711,7 @@ public class ZalrefenSdk : MonoBehaviour
         }
 
 
-        return shown;
+        return true;
     }
 
     public void RequestMobVistaInterstitial ()
@@ -747,13 +742,7 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public bool isUnityRewardedAvailable ()
     {
-        bool available = true;
-        if (Advertisement.IsReady ("rewardedVideo")) {
-            available = true;
-        } else {
-            available = false;
-        }
-        return available;
+        return Advertisement.IsReady ("rewardedVideo");
     }
 
     /// <summary>
@@ -948,17 +937,16 @@ public class ZalrefenSdk : MonoBehaviour
     /// </summary>
     public void showRewPriority ()
     {
-        bool shown = false;
         if (adMob.isAdmobRewardedLoadedEvent) {
             Debug.Log ("showing isAdmobRew available");
-            shown = ShowAdmobRewardedVideo ();
+            ShowAdmobRewardedVideo ();
         } else if (Advertisement.IsReady ("rewardedVideo")) {
             Debug.Log ("showing isUnityRew available");
-            shown = ShowUnityRewardedAd ();
+            ShowUnityRewardedAd ();
         } else if (mobvista.isMobvistaRewardedLoaded) {
             {
                 Debug.Log ("showing isMobVistaRew available");
-                shown = ShowMobVistaRewarded ();
+                ShowMobVistaRewarded ();
             }
         }
     }

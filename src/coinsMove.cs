@@ -35,7 +35,7 @@ public class coinsMove : MonoBehaviour
     private void OnEnable()
     {
         // Zero-length tween snaps scale to zero before the bounce-in.
-        transform.DOScale(new Vector3(0, 0, 0), 0);
+        transform.DOScale(Vector3.zero, 0);
         transform.DOScale(new Vector3(0.3f, 0.3f, 0.3f), 0.7f).SetEase(Ease.OutBounce);
         check = false;
         delay = 0.1f;

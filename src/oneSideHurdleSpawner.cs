@@ -57,7 +57,7 @@ public class oneSideHurdleSpawner : MonoBehaviour {
         enemies = new GameObject[lvlMnager.instance.MaxEnemies + 2];
         // The integer Random.Range excludes the max; with MaxEnemies at 4 or below this always
         // gives 4.
-        pigCounter = Mathf.FloorToInt (Random.Range (4, lvlMnager.instance.MaxEnemies));
+        pigCounter = Random.Range (4, lvlMnager.instance.MaxEnemies);
         if (lvlMnager.instance.MaxEnemies < MaxHurdleToSpawn)
         {
             MaxHurdleToSpawn = lvlMnager.instance.MaxEnemies;
@@ -155,7 +155,7 @@ public class oneSideHurdleSpawner : MonoBehaviour {
             }
             else if (GameManager.instance.enemiesCount == lvlMnager.instance.MaxEnemies && finishFlag == false)
             {
-                GameObject instanceFinish = Instantiate (finishPoint) as GameObject;
+                GameObject instanceFinish = Instantiate (finishPoint);
                 enemies[GameManager.instance.enemiesCount] = instanceFinish;
                 // The finish is placed 80 units short of the next spawn point.
                 instanceFinish.transform.position = new Vector3 (instanceFinish.transform.position.x, instanceFinish.transform.position.y, spawnPoint.z - 80);

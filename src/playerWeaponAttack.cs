@@ -26,7 +26,7 @@ public class playerWeaponAttack : MonoBehaviour
                 // Cleared here; perfectText sets it again only for an OUTSTANDING hit.
                 GameManager.instance.isPerfect = false;
                 ContactPoint contactPoint = other.contacts[0];
-                GameObject Ins = Instantiate(GameManager.instance.hitParticle, contactPoint.point, Quaternion.identity);
+                Instantiate(GameManager.instance.hitParticle, contactPoint.point, Quaternion.identity);
 
                 lastHitBody = other.gameObject;
     
@@ -34,7 +34,6 @@ public class playerWeaponAttack : MonoBehaviour
                 other.gameObject.GetComponent<ragdolHit>().eMotor.humanCharacter.transform.parent = null;
                 other.gameObject.GetComponent<ragdolHit>().eMotor.eAnimator.enabled = false;
                
-                Vector3 dir = other.contacts[0].point - other.gameObject.transform.position;
                 Rigidbody[] rigids = other.gameObject.GetComponentInParent<bodyAssignning>().rigidBodys;
                 Rigidbody rig = other.gameObject.GetComponent<Rigidbody>();
 
@@ -64,7 +63,7 @@ public class playerWeaponAttack : MonoBehaviour
             // Box hits have no dead-player or cooldown check; each one hides the box, spawns
             // debris and adds 20 points.
             ContactPoint contactPoint = other.contacts[0];
-            GameObject Ins = Instantiate(GameManager.instance.pigHitParticle, contactPoint.point, Quaternion.identity);
+            Instantiate(GameManager.instance.pigHitParticle, contactPoint.point, Quaternion.identity);
             other.gameObject.SetActive(false);
             
             Instantiate(GameManager.instance.destterctedBox, contactPoint.point, Quaternion.identity);
@@ -95,7 +94,7 @@ public class playerWeaponAttack : MonoBehaviour
                 GamePlayUi.instance.perfectTxt.gameObject.SetActive(true);
                 GamePlayUi.instance.perfectTxt.gameObject.GetComponent<Animation>().Play();
                 // The integer Range excludes 4, so praiseIndex is 0 to 3.
-                var praiseIndex = Mathf.FloorToInt(UnityEngine.Random.Range(0, 4));
+                var praiseIndex = UnityEngine.Random.Range(0, 4);
 
                 string praise = "BRAVO";
                 if (praiseIndex == 0)
