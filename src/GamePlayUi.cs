@@ -57,9 +57,9 @@ public class GamePlayUi : MonoBehaviour {
     }
 
     #region PointsRegion
-    public void setScore (int value, bool flag = false)
+    public void setScore (int value, bool fromBoar = false)
     {
-        if (!flag)
+        if (!fromBoar)
         {
             this.coinsMove.SetActive (true);
         }

@@ -13,7 +13,7 @@ public class PathGeneration : MonoBehaviour
     public float chunkLength;
     public float xPos;
     public float yPos;
-    GameObject temp;
+    GameObject chunk;
     public int currentIndex;
     int pathValue;
     List<GameObject> pathsList = new List<GameObject>(); 
@@ -26,9 +26,9 @@ public class PathGeneration : MonoBehaviour
         // Every pooled copy comes from path[pathValue]'s prefab, and all start inactive.
         for (int i = 0; i < amountToPool; i++)
         {
-            temp = Instantiate(path[pathValue].pathPrefab);
-            pathsList.Add(temp);
-            temp.SetActive(false);
+            chunk = Instantiate(path[pathValue].pathPrefab);
+            pathsList.Add(chunk);
+            chunk.SetActive(false);
         }
     }
 

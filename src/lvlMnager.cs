@@ -24,8 +24,7 @@ public class lvlMnager : MonoBehaviour {
     private void sliderMeter () {
         // Slider length in distance units; for example, with HurdleDistance 200 and 3 enemies, 600
         // + 70 gives 670. This replaces the max set by setLvlSliderMaxVal.
-        float val = (oneSideHurdleSpawner.instance.HurdleDistance * MaxEnemies + (oneSideHurdleSpawner.instance.HurdleDistance - 130));
-        GamePlayUi.instance.lvlSlider.maxValue = val;
+        GamePlayUi.instance.lvlSlider.maxValue = oneSideHurdleSpawner.instance.HurdleDistance * MaxEnemies + (oneSideHurdleSpawner.instance.HurdleDistance - 130);
     }
     private void assignMaxEnemies () {
         if (DataManager.instance.getLevelNo == 1)
